@@ -3,12 +3,9 @@ using UndoRecord = Microsoft.Office.Interop.Word.UndoRecord;
 namespace ZALBEFEN.Addins.WindowsWordAddin
 {
     using ZALBEFEN.Addins.WindowsWordAddin.Components;
-    using ZALBEFEN.Addins.WindowsWordAddin.Enums;
     using ZALBEFEN.Addins.WindowsWordAddin.Events;
     using ZALBEFEN.Addins.WindowsWordAddin.Forms;
-    using ZALBEFEN.Addins.WindowsWordAddin.Gateways;
     using ZALBEFEN.Addins.WindowsWordAddin.Helpers;
-    using ZALBEFEN.Addins.WindowsWordAddin.Models.Internal;
     using ZALBEFEN.Addins.WindowsWordAddin.Models.V2;
     using ZALBEFEN.Addins.WindowsWordAddin.Panes;
     using ZALBEFEN.Addins.WindowsWordAddin.Repositories;
@@ -79,6 +76,8 @@ namespace ZALBEFEN.Addins.WindowsWordAddin
 
                     return;
                 }
+
+                GlobalFunctions.WriteApplicationLog ("SmartCon Addin startup: Application state read");
 
                 // Define intervals
                 this.ContextRefreshTimer = new System.Windows.Forms.Timer ();
@@ -168,7 +167,7 @@ namespace ZALBEFEN.Addins.WindowsWordAddin
 
             if (Globals.ThisAddIn.Application.Documents.Count > 0) {
                 try {
-                    GlobalFunctions.SaveAndReadCurrentDocument ();
+                    _ = GlobalFunctions.SaveAndReadCurrentDocument () ?? throw new IOException ("Unable to read the current document");
                 } catch (Exception) {
                     GlobalFunctions.WriteApplicationLog ("Addin initializing SaaS: Unable to read/write current document. Triggering license warning");
                     hasExpired = true;
@@ -209,6 +208,46 @@ namespace ZALBEFEN.Addins.WindowsWordAddin
         private void RefreshSecurityContextElapsed (object sender, EventArgs e)
         {
             this.RefreshSecurityContext ();
+        }
+
+        /// <summary>
+        /// Reads the application state and the user state again (the start-up has just read them and passes initial)
+        /// and refreshes the pane that shows them when the signed-in user or the pending consents changed.
+        /// While the service can't be reached the states are kept.
+        /// </summary>
+        public void RefreshSecurityContext (bool initial = false)
+        {
+            try {
+                var previousUser = this.CurrentUserState?.Identity?.PrincipalName;
+                var previousConsentCount = this.CurrentUserState?.ConsentItems?.Count ?? 0;
+
+                if (!initial) {
+                    var applicationState = GatewayFunctions.GetApplicationState ().Result;
+
+                    if (applicationState == null) {
+                        GlobalFunctions.WriteApplicationLog ("SmartCon Addin: Security context refresh skipped, the application state could not be read");
+                        return;
+                    }
+
+                    this.CurrentApplicationState = applicationState;
+                    this.CurrentUserState = GatewayFunctions.GetUserState ().Result;
+
+                    if (this.ContextRefreshTimer != null && applicationState.ApplicationStateRefreshInMinutes > 0) {
+                        this.ContextRefreshTimer.Interval = (applicationState.ApplicationStateRefreshInMinutes * 60) * 1000;
+                    }
+                }
+
+                var userChanged = previousUser != this.CurrentUserState?.Identity?.PrincipalName || previousConsentCount != (this.CurrentUserState?.ConsentItems?.Count ?? 0);
+                var currentPane = this.CustomTaskPanes.FirstOrDefault (x => x.Title == "SmartCon");
+
+                if (currentPane != null && (initial || userChanged)) {
+                    ((SmartconPane)currentPane.Control).RefreshContext (false);
+                }
+
+                GlobalFunctions.WriteApplicationLog ("SmartCon Addin: Security context refreshed. User: " + (this.CurrentUserState?.Identity?.PrincipalName ?? "not signed in"));
+            } catch (Exception ex) {
+                GlobalFunctions.WriteApplicationLog ("SmartCon Addin: Error during security context refresh: " + ex.ToString ());
+            }
         }
         #endregion Refresh Timer Elapsed Event
         #region App Events
@@ -294,6 +333,54 @@ namespace ZALBEFEN.Addins.WindowsWordAddin
         private void AppWordEvents_DocumentOpen (Word.Document Doc)
         {
             GlobalFunctions.ClearDocumentReverseChangeBookmarks (Doc);
+            this.SetContentControlHandlers (Doc, true);
+        }
+
+        /// <summary>
+        /// Joins (true) or removes (false) the application's document handlers and the content-control handlers
+        /// of every open document; documents opened later are joined by AppWordEvents_DocumentOpen.
+        /// A handler is removed before it is joined, so it is never joined twice.
+        /// </summary>
+        public void SetDocumentChangeHandler (bool join)
+        {
+            appWordEvents.DocumentChange -= AppWordEvents_DocumentChange;
+            appWordEvents.DocumentOpen -= AppWordEvents_DocumentOpen;
+            appWordEvents.DocumentBeforeSave -= AppWordEvents_DocumentBeforeSave;
+
+            foreach (Word.Document doc in DocsContentControls.ToList ()) {
+                if (!join || !IsValidDocument (doc)) {
+                    this.SetContentControlHandlers (doc, false);
+                }
+            }
+
+            if (join) {
+                appWordEvents.DocumentChange += AppWordEvents_DocumentChange;
+                appWordEvents.DocumentOpen += AppWordEvents_DocumentOpen;
+                appWordEvents.DocumentBeforeSave += AppWordEvents_DocumentBeforeSave;
+
+                foreach (Word.Document doc in appWord.Documents) {
+                    this.SetContentControlHandlers (doc, true);
+                }
+            }
+
+            GlobalFunctions.WriteApplicationLog ("SmartCon Addin: Document handlers " + (join ? "joined" : "removed"));
+        }
+
+        private void SetContentControlHandlers (Word.Document doc, bool join)
+        {
+            doc.ContentControlOnEnter -= Doc_ContentControlOnEnter;
+            doc.ContentControlOnExit -= Doc_ContentControlOnExit;
+            doc.ContentControlOnEnter -= Doc_ContentControlOnEnterV2;
+            doc.ContentControlOnExit -= Doc_ContentControlOnExitV2;
+            DocsContentControls.RemoveDoc (doc);
+
+            if (join) {
+                doc.ContentControlOnEnter += Doc_ContentControlOnEnter;
+                doc.ContentControlOnExit += Doc_ContentControlOnExit;
+                doc.ContentControlOnEnter += Doc_ContentControlOnEnterV2;
+                doc.ContentControlOnExit += Doc_ContentControlOnExitV2;
+                DocsContentControls.AddDoc (doc);
+            }
         }
 
         #endregion App Events
@@ -360,7 +447,9 @@ namespace ZALBEFEN.Addins.WindowsWordAddin
                             string controlName = "contentControlName" + currentId.ToString ();
 
                             if (extendedDocument.Controls.Contains (controlName)) {
-                                oCC = (Microsoft.Office.Tools.Word.ContentControl)extendedDocument.Controls[controlName];
+                                // Its handlers were joined when it was added
+                                controlCounter++;
+                                continue;
                             } else {
                                 oCC = extendedDocument.Controls.AddContentControl (cc, controlName);
                             }
@@ -388,55 +477,9 @@ namespace ZALBEFEN.Addins.WindowsWordAddin
                                     if (closingValue != WatchedContentControlValue) {
                                         Globals.ThisAddIn.Application.UndoRecord.EndCustomRecord ();
 
-                                        if (!GlobalFunctions.IsCurrentDocumentStoredLocally ()) {
-                                            var msgTitle = "Unable to update content related to this content-control";
-                                            var applicationErrorMessage = this.CurrentApplicationState.GlobalSettings.FirstOrDefault (x => x.Key == "Addin.Document.CloudFileAccessError");
-
-                                            GlobalFunctions.ShowGlobalMessage (msgTitle, applicationErrorMessage.Value, true);
-
-                                            Globals.ThisAddIn.Application.ActiveDocument.Undo ();
-                                            ContentControlReplacementModalActive = false;
-                                        } else {
-                                            ContentControlTriggerIdentifier = ctrl.PlaceholderText.Name;
-                                            ContentControlTriggerValue = closingValue;
-
-                                            var msgTitle = this.CurrentApplicationState.GlobalSettings["Addin.ClauseReplacement.Modal.Title"];
-                                            var msgValue = this.CurrentApplicationState.GlobalSettings["Addin.ClauseReplacement.Modal.Message"];
-
-                                            var optionsMandatory = Convert.ToBoolean (this.CurrentApplicationState.GlobalSettings["Addin.ClauseReplacement.Modal.Mandatory"]);
-
-                                            if (System.Windows.Forms.MessageBox.Show (msgValue, msgTitle, System.Windows.Forms.MessageBoxButtons.YesNo) == System.Windows.Forms.DialogResult.Yes) {
-                                                GlobalFunctions.SetBusyState (true);
-                                                var originalFileInfo = new FileInfo (Globals.ThisAddIn.Application.ActiveDocument.FullName);
-
-                                                // Perform a save to ensure latest content in file
-                                                Globals.ThisAddIn.Application.ActiveDocument.Save ();
-                                                var fileBytes = GlobalFunctions.SaveAndReadCurrentDocument (true);
-                                                if (fileBytes == null)
-                                                    return;
-
-                                                var request = new DocumentReplaceContentRequest () {
-                                                    SourceIdentifier = ContentControlTriggerIdentifier,
-                                                    SourceValue = ContentControlTriggerValue.Trim (),
-                                                    File = new ClientFile () { FileContent = fileBytes, FileName = originalFileInfo.Name }
-                                                };
-
-                                                var response = GatewayFunctions.ReplaceDocumentContent (request).Result;
-                                                ContentControlTriggerIdentifier = "";
-                                                ContentControlTriggerValue = "";
-                                                Globals.ThisAddIn.Application.ActiveDocument.Close ();
-
-                                                File.WriteAllBytes (originalFileInfo.FullName, response.ResultFile.FileContent);
-                                                Globals.ThisAddIn.Application.Documents.Open (originalFileInfo.FullName);
-
-                                                GlobalFunctions.SelectBookmarkRange (response.BookmarkName);
-                                                GlobalFunctions.SetBusyState (false);
-                                            } else if (optionsMandatory) {
-                                                Globals.ThisAddIn.Application.ActiveDocument.Undo ();
-                                            }
-
-                                            ContentControlReplacementModalActive = false;
-                                        }
+                                        ContentControlTriggerIdentifier = ctrl.PlaceholderText.Name;
+                                        ContentControlTriggerValue = closingValue;
+                                        this.ReplaceTriggeredContent ();
                                     }
                                 }
                             });
@@ -445,6 +488,81 @@ namespace ZALBEFEN.Addins.WindowsWordAddin
                         controlCounter++;
                     }
                 }
+            }
+        }
+
+        private void ContentReplacementTimer_Tick (object sender, EventArgs e)
+        {
+            this.ContentReplacementTimer.Stop ();
+
+            // A replacement already done (or running) for this change by the Exiting handler is not repeated
+            if (string.IsNullOrEmpty (ContentControlTriggerIdentifier) || ContentControlTriggerValue == WatchedContentControlValue)
+                return;
+
+            this.ReplaceTriggeredContent ();
+        }
+
+        /// <summary>
+        /// Asks, then has the service replace the content for ContentControlTriggerIdentifier/Value and reopens the document.
+        /// One replacement per change: the handled value becomes the watched value, and none starts while one runs.
+        /// </summary>
+        private void ReplaceTriggeredContent ()
+        {
+            if (ContentControlReplacementModalActive)
+                return;
+
+            ContentControlReplacementModalActive = true;
+            WatchedContentControlValue = ContentControlTriggerValue;
+
+            try {
+                if (!GlobalFunctions.IsCurrentDocumentStoredLocally ()) {
+                    var msgTitle = "Unable to update content related to this content-control";
+                    var applicationErrorMessage = this.CurrentApplicationState.GlobalSettings.FirstOrDefault (x => x.Key == "Addin.Document.CloudFileAccessError");
+
+                    GlobalFunctions.ShowGlobalMessage (msgTitle, applicationErrorMessage.Value, true);
+
+                    Globals.ThisAddIn.Application.ActiveDocument.Undo ();
+                    ContentControlReplacementModalActive = false;
+                } else {
+                    var msgTitle = this.CurrentApplicationState.GlobalSettings["Addin.ClauseReplacement.Modal.Title"];
+                    var msgValue = this.CurrentApplicationState.GlobalSettings["Addin.ClauseReplacement.Modal.Message"];
+
+                    var optionsMandatory = Convert.ToBoolean (this.CurrentApplicationState.GlobalSettings["Addin.ClauseReplacement.Modal.Mandatory"]);
+
+                    if (System.Windows.Forms.MessageBox.Show (msgValue, msgTitle, System.Windows.Forms.MessageBoxButtons.YesNo) == System.Windows.Forms.DialogResult.Yes) {
+                        GlobalFunctions.SetBusyState (true);
+                        var originalFileInfo = new FileInfo (Globals.ThisAddIn.Application.ActiveDocument.FullName);
+
+                        // Perform a save to ensure latest content in file
+                        Globals.ThisAddIn.Application.ActiveDocument.Save ();
+                        var fileBytes = GlobalFunctions.SaveAndReadCurrentDocument (true);
+                        if (fileBytes == null)
+                            return;
+
+                        var request = new DocumentReplaceContentRequest () {
+                            SourceIdentifier = ContentControlTriggerIdentifier,
+                            SourceValue = ContentControlTriggerValue.Trim (),
+                            File = new ClientFile () { FileContent = fileBytes, FileName = originalFileInfo.Name }
+                        };
+
+                        var response = GatewayFunctions.ReplaceDocumentContent (request).Result;
+                        ContentControlTriggerIdentifier = "";
+                        ContentControlTriggerValue = "";
+                        Globals.ThisAddIn.Application.ActiveDocument.Close ();
+
+                        File.WriteAllBytes (originalFileInfo.FullName, response.ResultFile.FileContent);
+                        Globals.ThisAddIn.Application.Documents.Open (originalFileInfo.FullName);
+
+                        GlobalFunctions.SelectBookmarkRange (response.BookmarkName);
+                        GlobalFunctions.SetBusyState (false);
+                    } else if (optionsMandatory) {
+                        Globals.ThisAddIn.Application.ActiveDocument.Undo ();
+                    }
+
+                    ContentControlReplacementModalActive = false;
+                }
+            } finally {
+                ContentControlReplacementModalActive = false;
             }
         }
 
@@ -558,7 +676,7 @@ namespace ZALBEFEN.Addins.WindowsWordAddin
 
                         var userValueId = string.IsNullOrWhiteSpace (selectedEntry.Value) ? 0 : int.Parse (selectedEntry.Value);
 
-                        var relatedControls = ctrlActive.GetRelatedControls ();
+                        var relatedControls = ctrlActive.GetRelatedControls (null);
 
                         if (relatedControls.Count > 0) {
                             if (userValueId == 0) {

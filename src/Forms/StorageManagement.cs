@@ -1,4 +1,3 @@
-using ZALBEFEN.Addins.WindowsWordAddin.Extensions;
 using ZALBEFEN.Addins.WindowsWordAddin.Forms.Storage;
 using ZALBEFEN.Addins.WindowsWordAddin.Models;
 using ZALBEFEN.Addins.WindowsWordAddin.Models.V2;
@@ -825,6 +824,7 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Forms
             // them.
             ctl.RefreshCurrentStorageFolder += Ctl_RefreshCurrentStorageFolder;
             ctl.ClosePropertiesWindow += Uc_ClosePropertiesWindow;
+            ctl.OpenFile += Ctl_OpenFile;
         }
 
         private void Uc_ClosePropertiesWindow(object sender, EventArgs e)

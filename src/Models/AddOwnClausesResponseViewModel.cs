@@ -1,0 +1,6 @@
+namespace ZALBEFEN.Addins.WindowsWordAddin.Models
+{
+    public class AddOwnClausesResponseViewModel
+    {
+    }
+}

@@ -1,0 +1,163 @@
+// Stand-in for Office's document properties (Microsoft.Office.Core): a Word stand-in document's custom properties,
+// read from and written to the .docx file's custom properties part (docProps/custom.xml).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using DocumentFormat.OpenXml.CustomProperties;
+using DocumentFormat.OpenXml.Packaging;
+using VT = DocumentFormat.OpenXml.VariantTypes;
+
+namespace Microsoft.Office.Core
+{
+    public enum MsoDocProperties
+    {
+        msoPropertyTypeNumber = 1,
+        msoPropertyTypeBoolean = 2,
+        msoPropertyTypeDate = 3,
+        msoPropertyTypeString = 4,
+        msoPropertyTypeFloat = 5
+    }
+
+    public class DocumentProperties : IEnumerable
+    {
+        private const string FormatId = "{D5CDD505-2E9C-101B-9397-08002B2CF9AE}";
+
+        private readonly WordprocessingDocument package;
+
+        internal DocumentProperties(WordprocessingDocument package)
+        {
+            this.package = package;
+        }
+
+        public int Count => Items().Count;
+
+        public DocumentProperty this[object Index]
+        {
+            get
+            {
+                var items = Items();
+                var found = Index is int i ? items[i - 1] : items.FirstOrDefault(p => string.Equals(p.Name, (string)Index, StringComparison.OrdinalIgnoreCase));
+                if (found == null)
+                    throw new ArgumentException("No custom document property named " + Index);
+                return found;
+            }
+        }
+
+        public DocumentProperty Add(string Name, bool LinkToContent, object Type = null, object Value = null, object LinkSource = null)
+        {
+            var part = package.CustomFilePropertiesPart ?? package.AddCustomFilePropertiesPart();
+            if (part.Properties == null)
+                part.Properties = new Properties();
+            var element = new CustomDocumentProperty { FormatId = FormatId, Name = Name };
+            part.Properties.Append(element);
+            Renumber(part.Properties);
+            var property = new DocumentProperty(element);
+            property.Value = Value;
+            return property;
+        }
+
+        public IEnumerator GetEnumerator() => Items().GetEnumerator();
+
+        private List<DocumentProperty> Items()
+        {
+            var properties = package.CustomFilePropertiesPart?.Properties;
+            if (properties == null)
+                return new List<DocumentProperty>();
+            return properties.Elements<CustomDocumentProperty>().Select(p => new DocumentProperty(p)).ToList();
+        }
+
+        internal static void Renumber(Properties properties)
+        {
+            int id = 2;
+            foreach (var p in properties.Elements<CustomDocumentProperty>())
+                p.PropertyId = id++;
+        }
+    }
+
+    public class DocumentProperty
+    {
+        private readonly CustomDocumentProperty element;
+
+        internal DocumentProperty(CustomDocumentProperty element)
+        {
+            this.element = element;
+        }
+
+        public string Name => element.Name?.Value;
+
+        public MsoDocProperties Type
+        {
+            get
+            {
+                switch (element.FirstChild)
+                {
+                    case VT.VTInt32 _:
+                        return MsoDocProperties.msoPropertyTypeNumber;
+                    case VT.VTBool _:
+                        return MsoDocProperties.msoPropertyTypeBoolean;
+                    case VT.VTFileTime _:
+                        return MsoDocProperties.msoPropertyTypeDate;
+                    case VT.VTDouble _:
+                        return MsoDocProperties.msoPropertyTypeFloat;
+                    default:
+                        return MsoDocProperties.msoPropertyTypeString;
+                }
+            }
+        }
+
+        public dynamic Value
+        {
+            get
+            {
+                var child = element.FirstChild;
+                switch (child)
+                {
+                    case null:
+                        return null;
+                    case VT.VTInt32 i:
+                        return int.Parse(i.Text);
+                    case VT.VTBool b:
+                        return b.Text == "true" || b.Text == "1";
+                    case VT.VTFileTime f:
+                        return DateTime.Parse(f.Text, null, System.Globalization.DateTimeStyles.RoundtripKind);
+                    case VT.VTDouble d:
+                        return double.Parse(d.Text, System.Globalization.CultureInfo.InvariantCulture);
+                    default:
+                        return child.InnerText;
+                }
+            }
+            set
+            {
+                element.RemoveAllChildren();
+                object v = value;
+                switch (v)
+                {
+                    case int i:
+                        element.Append(new VT.VTInt32(i.ToString()));
+                        break;
+                    case bool b:
+                        element.Append(new VT.VTBool(b ? "true" : "false"));
+                        break;
+                    case DateTime t:
+                        element.Append(new VT.VTFileTime(t.ToUniversalTime().ToString("yyyy-MM-ddTHH:mm:ssZ")));
+                        break;
+                    case double d:
+                        element.Append(new VT.VTDouble(d.ToString(System.Globalization.CultureInfo.InvariantCulture)));
+                        break;
+                    default:
+                        element.Append(new VT.VTLPWSTR(v == null ? "" : v.ToString()));
+                        break;
+                }
+            }
+        }
+
+        public void Delete()
+        {
+            var properties = (Properties)element.Parent;
+            element.Remove();
+            if (properties != null)
+                DocumentProperties.Renumber(properties);
+        }
+    }
+}
