@@ -62,7 +62,11 @@ namespace Microsoft.Office.Interop.Word
                 if (document == application.ActiveDocument)
                     ShowRange(range.Start, range.End);
             };
-            Load += (s, e) => RefreshView();
+            Load += (s, e) =>
+            {
+                documentView.Clear();
+                RefreshView();
+            };
             RefreshView();
         }
 
@@ -79,7 +83,7 @@ namespace Microsoft.Office.Interop.Word
                 return;
             CurrentContentControl = contentControl;
             contentControl.Parent.RaiseEnter(contentControl);
-            RefreshView();
+            ScheduleRefresh();
         }
 
         /// <summary>Leaves the current content control: fires ContentControlOnExit and the extended control's
@@ -97,7 +101,7 @@ namespace Microsoft.Office.Interop.Word
             if (!contentControl.Parent.RaiseExit(contentControl))
                 return false;
             CurrentContentControl = null;
-            RefreshView();
+            ScheduleRefresh();
             return true;
         }
 
@@ -168,7 +172,10 @@ namespace Microsoft.Office.Interop.Word
                     CurrentContentControl = null;
                 var text = document == null ? "" : document.Content.Text.Replace('\r', '\n').Replace('\x0B', '\n');
                 if (documentView.Text != text)
+                {
                     documentView.Text = text;
+                    ColorContentControls(document);
+                }
                 if (document != null)
                 {
                     var selection = document.ActiveWindow.Selection;
@@ -181,6 +188,19 @@ namespace Microsoft.Office.Interop.Word
             finally
             {
                 updating = false;
+            }
+        }
+
+        /// <summary>Shows the content controls' text in blue.</summary>
+        private void ColorContentControls(Document document)
+        {
+            if (document == null)
+                return;
+            var map = document.Map();
+            foreach (var span in map.Spans.Where(s => s.Key is DocumentFormat.OpenXml.Wordprocessing.SdtElement).Select(s => s.Value))
+            {
+                documentView.Select(span.Start, span.End - span.Start);
+                documentView.SelectionColor = Color.RoyalBlue;
             }
         }
 

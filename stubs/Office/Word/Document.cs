@@ -392,6 +392,10 @@ namespace Microsoft.Office.Interop.Word
             value = value ?? "";
             BeginChange();
             var map = Map();
+            // Nothing can follow the document's last paragraph mark.
+            int last = Math.Max(0, map.Text.Length - 1);
+            end = Math.Min(end, last);
+            start = Math.Min(start, end);
             W.Text target = null;
             int offset = 0;
             bool inserting = start == end;

@@ -1,0 +1,26 @@
+using System.Linq;
+using Xunit;
+
+namespace ZALBEFEN.Addins.WindowsWordAddin.Tests
+{
+    [Collection("Word")]
+    public class StartupTests
+    {
+        private readonly WordSession session;
+
+        public StartupTests(WordSession session)
+        {
+            this.session = session;
+        }
+
+        [Fact]
+        public void StartUpSignedInReadsTheStatesShowsThePaneAndStartsTheTimer()
+        {
+            Assert.Contains("No available user state available", session.SignedOutStartLog);
+            var log = session.Log;
+            Assert.Contains("User context defined: " + WordSession.Alice, log);
+            Assert.Contains("Refresh security context timer started", log);
+            Assert.True(session.Ui(() => session.Window.FindTaskPane("SmartCon").Visible));
+        }
+    }
+}

@@ -1,0 +1,222 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+using ZALBEFEN.Addins.WindowsWordAddin.Panes;
+using Word = Microsoft.Office.Interop.Word;
+
+namespace ZALBEFEN.Addins.WindowsWordAddin.Tests
+{
+    /// <summary>
+    /// One Word stand-in with the add-in loaded by the host example's AddinLoader, on a UI thread of its own, and
+    /// the service stand-in on 127.0.0.1. The add-in starts signed out; the session then signs in as alice and
+    /// loads the add-in again, so that the second start-up runs signed in, as it does after a restart.
+    /// </summary>
+    public sealed class WordSession : IDisposable
+    {
+        public const string Alice = "alice@example.com";
+
+        private readonly Thread uiThread;
+        private Process service;
+
+        public WordSession()
+        {
+            Root = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+            while (!File.Exists(Path.Combine(Root.FullName, "WordAddin.slnx")))
+                Root = Root.Parent;
+            WorkFolder = Path.Combine(Path.GetTempPath(), "wordaddin-tests-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(WorkFolder);
+            StartService();
+
+            var ready = new ManualResetEventSlim();
+            uiThread = new Thread(() =>
+            {
+                FirstApplication = new Word.Application();
+                FirstApplication.Window.Show();
+                WordHost.AddinLoader.Load(FirstApplication);
+                ready.Set();
+                System.Windows.Forms.Application.Run(FirstApplication.Window);
+            });
+            uiThread.SetApartmentState(ApartmentState.STA);
+            uiThread.Start();
+            ready.Wait();
+            Window = FirstApplication.Window;
+            SignedOutStartLog = Log;
+
+            Run(() => Window.ClickRibbonButton("SignIn"), SignIn(Alice));
+            Application = Ui(() =>
+            {
+                var application = new Word.Application();
+                application.Documents.Open(CopySample());
+                application.Window.Show();
+                WordHost.AddinLoader.Load(application);
+                return application;
+            });
+            Window = Application.Window;
+            Pump(5500);
+        }
+
+        public DirectoryInfo Root { get; }
+
+        public string WorkFolder { get; }
+
+        public Word.Application FirstApplication { get; private set; }
+
+        public Word.Application Application { get; }
+
+        public Word.ApplicationWindow Window { get; }
+
+        public string SignedOutStartLog { get; }
+
+        public static string LogFile => Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "SmartCon", "SmartCon.log");
+
+        public string Log => File.Exists(LogFile) ? File.ReadAllText(LogFile) : "";
+
+        public SmartconPane Pane => (SmartconPane)Ui(() => Window.FindTaskPane("SmartCon")?.Control);
+
+        public string CopySample(string name = null)
+        {
+            var path = Path.Combine(WorkFolder, name ?? Guid.NewGuid().ToString("N") + ".docx");
+            File.Copy(Path.Combine(Root.FullName, "example", "sample-contract.docx"), path, true);
+            return path;
+        }
+
+        /// <summary>Opens a fresh copy of the sample contract, as the window's Open does.</summary>
+        public Word.Document OpenSample()
+        {
+            var path = CopySample();
+            return Ui(() => Application.Documents.Open(path));
+        }
+
+        public T Ui<T>(Func<T> func) => (T)Window.Invoke(func);
+
+        public void Ui(Action action) => Window.Invoke(action);
+
+        /// <summary>Lets the UI thread run its timers for a while.</summary>
+        public void Pump(int milliseconds) => Thread.Sleep(milliseconds);
+
+        /// <summary>
+        /// Runs an action on the UI thread, as a click does, and hands every dialog it opens to the answers in turn;
+        /// an answer closes its dialog. Returns the texts of the dialogs answered.
+        /// </summary>
+        public List<string> Run(Action action, params Action<Form>[] answers)
+        {
+            var texts = new List<string>();
+            var answered = new HashSet<Form>();
+            var done = Window.BeginInvoke(action);
+            var watch = Stopwatch.StartNew();
+
+            while (!done.AsyncWaitHandle.WaitOne(150)) {
+                // Read from this thread: the sign-in prompt runs on a thread of its own while the UI thread waits for it
+                var dialog = OpenDialogs().FirstOrDefault(f => !answered.Contains(f));
+                if (dialog == null) {
+                    Assert.True(watch.Elapsed < TimeSpan.FromSeconds(60), "The action did not end");
+                    continue;
+                }
+
+                answered.Add(dialog);
+                var answer = texts.Count < answers.Length ? answers[texts.Count] : null;
+                dialog.Invoke((Action)(() =>
+                {
+                    texts.Add(dialog.Text + ": " + string.Join(" ", AllControls(dialog).OfType<Label>().Select(l => l.Text)));
+                    if (answer != null)
+                        answer(dialog);
+                    else
+                        dialog.Close();
+                }));
+            }
+
+            Window.EndInvoke(done);
+            Assert.True(texts.Count >= answers.Length, "Expected dialogs did not open: " + string.Join(" | ", texts));
+            return texts;
+        }
+
+        private static List<Form> OpenDialogs()
+        {
+            try {
+                return System.Windows.Forms.Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.Modal).ToList();
+            } catch (InvalidOperationException) {
+                return new List<Form>();
+            }
+        }
+
+        /// <summary>Clicks the dialog's button with this text.</summary>
+        public static Action<Form> Press(string buttonText) => form => AllControls(form).OfType<Button>().First(b => b.Text.Replace("&", "") == buttonText).PerformClick();
+
+        /// <summary>Answers the sign-in prompt with an account name.</summary>
+        public static Action<Form> SignIn(string account) => form =>
+        {
+            AllControls(form).First(c => c.Name == "AccountName").Text = account;
+            form.AcceptButton.PerformClick();
+        };
+
+        public static IEnumerable<Control> AllControls(Control root)
+        {
+            foreach (Control child in root.Controls) {
+                yield return child;
+                foreach (var grandChild in AllControls(child))
+                    yield return grandChild;
+            }
+        }
+
+        public static T Find<T>(Control root, string name) where T : Control => AllControls(root).OfType<T>().First(c => c.Name == name);
+
+        /// <summary>Chooses an action of the pane's action list and returns the control it shows.</summary>
+        public Control ShowAction(ActionListItemType type, params Action<Form>[] answers)
+        {
+            Control shown = null;
+            Run(() =>
+            {
+                var list = Find<ListBox>(Pane, "ActionList");
+                list.SelectedItem = list.Items.Cast<ActionListItem>().First(i => i.ItemType == type);
+            }, answers);
+            Pump(600);
+            Ui(() => shown = Find<Panel>(Pane, "ActionContainer").Controls.Cast<Control>().FirstOrDefault());
+            return shown;
+        }
+
+        public void StopService()
+        {
+            if (service != null && !service.HasExited) {
+                service.Kill();
+                service.WaitForExit();
+            }
+        }
+
+        public void StartService()
+        {
+            var folder = Path.Combine(Root.FullName, "stubs", "Service", "bin", "Debug", "net48");
+            service = Process.Start(new ProcessStartInfo("mono", "ContractService.exe") { WorkingDirectory = folder, UseShellExecute = false, RedirectStandardOutput = true });
+            service.BeginOutputReadLine();
+            var watch = Stopwatch.StartNew();
+            while (true) {
+                try {
+                    new WebClient().DownloadString("http://127.0.0.1:5081/api/addin/applicationstate");
+                    return;
+                } catch (WebException) when (watch.Elapsed < TimeSpan.FromSeconds(30)) {
+                    Thread.Sleep(200);
+                }
+            }
+        }
+
+        public void Dispose()
+        {
+            try {
+                Window.BeginInvoke((Action)(() => System.Windows.Forms.Application.ExitThread()));
+                uiThread.Join(5000);
+            } finally {
+                StopService();
+            }
+        }
+    }
+
+    [CollectionDefinition("Word")]
+    public class WordCollection : ICollectionFixture<WordSession>
+    {
+    }
+}
