@@ -576,7 +576,7 @@ namespace ZALBEFEN.Addins.WindowsWordAddin
                     foreach (Word.ContentControl cc in Application.ActiveDocument.ContentControls) {
                         var thisGroup = this.CurrentDocumentState.ContentControlGroups.FirstOrDefault (x => x.FirstContentControlIdentifier == cc.PlaceholderText.Name || x.SecondContentControlIdenfitier == cc.PlaceholderText.Name);
 
-                        if (thisGroup != null) {
+                        if (thisGroup != null && !extendedDocument.Controls.Contains ("ControlGroup_" + cc.PlaceholderText.Name)) {
                             string controlName = "ControlGroup_" + cc.PlaceholderText.Name;
                             var extContainer = extendedDocument.Controls.AddContentControl (cc, controlName);
                             extContainer.Tag = "GroupedControl_" + thisGroup.Id;

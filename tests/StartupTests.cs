@@ -14,9 +14,9 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Tests
         }
 
         [Fact]
-        public void StartUpSignedInReadsTheStatesShowsThePaneAndStartsTheTimer()
+        public void StartUpEndsOfflineWithoutTheServiceAndSignedInReadsTheStatesShowsThePaneAndStartsTheTimer()
         {
-            Assert.Contains("No available user state available", session.SignedOutStartLog);
+            Assert.Contains("Setting mode to offline", session.OfflineStartLog);
             var log = session.Log;
             Assert.Contains("User context defined: " + WordSession.Alice, log);
             Assert.Contains("Refresh security context timer started", log);

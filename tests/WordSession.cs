@@ -14,8 +14,9 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Tests
 {
     /// <summary>
     /// One Word stand-in with the add-in loaded by the host example's AddinLoader, on a UI thread of its own, and
-    /// the service stand-in on 127.0.0.1. The add-in starts signed out; the session then signs in as alice and
-    /// loads the add-in again, so that the second start-up runs signed in, as it does after a restart.
+    /// the service stand-in on 127.0.0.1. The add-in first starts while the service is not yet up; the session then
+    /// starts the service, signs in as alice and loads the add-in again, so that the second start-up runs signed in,
+    /// as it does after a restart.
     /// </summary>
     public sealed class WordSession : IDisposable
     {
@@ -31,7 +32,6 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Tests
                 Root = Root.Parent;
             WorkFolder = Path.Combine(Path.GetTempPath(), "wordaddin-tests-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(WorkFolder);
-            StartService();
 
             var ready = new ManualResetEventSlim();
             uiThread = new Thread(() =>
@@ -46,7 +46,8 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Tests
             uiThread.Start();
             ready.Wait();
             Window = FirstApplication.Window;
-            SignedOutStartLog = Log;
+            OfflineStartLog = Log;
+            StartService();
 
             Run(() => Window.ClickRibbonButton("SignIn"), SignIn(Alice));
             Application = Ui(() =>
@@ -71,7 +72,7 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Tests
 
         public Word.ApplicationWindow Window { get; }
 
-        public string SignedOutStartLog { get; }
+        public string OfflineStartLog { get; }
 
         public static string LogFile => Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "SmartCon", "SmartCon.log");
 
@@ -172,7 +173,7 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Tests
             Control shown = null;
             Run(() =>
             {
-                var list = Find<ListBox>(Pane, "ActionList");
+                var list = Find<ComboBox>(Pane, "ActionList");
                 list.SelectedItem = list.Items.Cast<ActionListItem>().First(i => i.ItemType == type);
             }, answers);
             Pump(600);

@@ -85,8 +85,8 @@ namespace Microsoft.Office.Interop.Word
             documents.Add(document);
             activeDocument = document;
             OnContentChanged();
-            DocumentOpen?.Invoke(document);
-            DocumentChange?.Invoke();
+            Raise(() => DocumentOpen?.Invoke(document));
+            Raise(() => DocumentChange?.Invoke());
             return document;
         }
 
@@ -99,7 +99,7 @@ namespace Microsoft.Office.Interop.Word
             documents.Add(document);
             activeDocument = document;
             OnContentChanged();
-            DocumentChange?.Invoke();
+            Raise(() => DocumentChange?.Invoke());
             return document;
         }
 
@@ -109,7 +109,7 @@ namespace Microsoft.Office.Interop.Word
                 return;
             activeDocument = document;
             OnContentChanged();
-            DocumentChange?.Invoke();
+            Raise(() => DocumentChange?.Invoke());
         }
 
         internal void Closed(Document document)
@@ -118,7 +118,7 @@ namespace Microsoft.Office.Interop.Word
             if (activeDocument == document)
                 activeDocument = documents.LastOrDefault();
             OnContentChanged();
-            DocumentChange?.Invoke();
+            Raise(() => DocumentChange?.Invoke());
         }
 
         /// <summary>Fires DocumentBeforeSave; false when a handler cancels the save.</summary>
@@ -126,8 +126,22 @@ namespace Microsoft.Office.Interop.Word
         {
             bool saveAsUI = false;
             bool cancel = false;
-            DocumentBeforeSave?.Invoke(document, ref saveAsUI, ref cancel);
+            Raise(() => DocumentBeforeSave?.Invoke(document, ref saveAsUI, ref cancel));
             return !cancel;
+        }
+
+        /// <summary>Word raises its events through COM, which keeps an add-in handler's exception from the code that
+        /// caused the event; it is only reported.</summary>
+        internal static void Raise(Action raise)
+        {
+            try
+            {
+                raise();
+            }
+            catch (Exception ex)
+            {
+                Console.Error.WriteLine("An add-in's event handler failed: " + ex);
+            }
         }
 
         internal void OnTaskPanesChanged()

@@ -1,0 +1,91 @@
+using System;
+using System.Linq;
+using System.Threading;
+using Xunit;
+using Word = Microsoft.Office.Interop.Word;
+
+namespace ZALBEFEN.Addins.WindowsWordAddin.Tests
+{
+    [Collection("Word")]
+    public class ContentControlTests
+    {
+        private readonly WordSession session;
+
+        public ContentControlTests(WordSession session)
+        {
+            this.session = session;
+        }
+
+        private static Word.ContentControl Named(Word.Document document, string placeholderName) =>
+            document.ContentControls.Cast<Word.ContentControl>().First(c => c.PlaceholderText.Name == placeholderName);
+
+        /// <summary>Leaves the current control and lets the UI thread's timers run, as a user moving on does.</summary>
+        private void LeaveAndWait()
+        {
+            session.Window.ExitContentControl();
+            var until = DateTime.Now.AddMilliseconds(800);
+            while (DateTime.Now < until) {
+                System.Windows.Forms.Application.DoEvents();
+                Thread.Sleep(20);
+            }
+        }
+
+        [Fact]
+        public void EnteringALookupFillsItFromTheServiceAndLeavingItFillsTheDependentControl()
+        {
+            var document = session.OpenSample();
+            var flag = session.Ui(() =>
+            {
+                var vessel = Named(document, "VesselName");
+                session.Window.EnterContentControl(vessel);
+                var entries = vessel.DropdownListEntries.Cast<Word.ContentControlListEntry>().ToList();
+                Assert.Equal(new[] { "MV Atlantic Dawn", "MV Baltic Trader", "MV Nordic Star" }, entries.Select(e => e.Text));
+                entries.First(e => e.Text == "MV Baltic Trader").Select();
+                session.Window.ExitContentControl();
+                return Named(document, "VesselFlag").Range.Text;
+            });
+            Assert.Equal("Denmark", flag);
+        }
+
+        [Fact]
+        public void ChangingATriggerAsksOnceThenReplacesTheClauseAndSelectsIt()
+        {
+            var document = session.OpenSample();
+            var path = document.FullName;
+            var dialogs = session.Run(() =>
+            {
+                var area = Named(document, "TradingArea");
+                session.Window.EnterContentControl(area);
+                area.DropdownListEntries.Cast<Word.ContentControlListEntry>().First(e => e.Text == "Europe only").Select();
+                LeaveAndWait();
+            }, WordSession.Press("Yes"));
+
+            Assert.Single(dialogs);
+            session.Ui(() =>
+            {
+                var reopened = session.Application.ActiveDocument;
+                Assert.Equal(path, reopened.FullName);
+                Assert.Contains("Strait of Gibraltar", reopened.Bookmarks["Clause_TradingLimits"].Range.Text);
+                Assert.Contains("Strait of Gibraltar", session.Application.Selection.Range.Text);
+            });
+        }
+
+        [Fact]
+        public void DecliningAMandatoryReplacementUndoesTheChange()
+        {
+            var document = session.OpenSample();
+            var dialogs = session.Run(() =>
+            {
+                var area = Named(document, "TradingArea");
+                session.Window.EnterContentControl(area);
+                area.DropdownListEntries.Cast<Word.ContentControlListEntry>().First(e => e.Text == "Baltic Sea only").Select();
+                LeaveAndWait();
+            }, WordSession.Press("No"));
+
+            // The replacement is mandatory in the application state, so declining undoes the change
+            Assert.Single(dialogs);
+            Assert.Contains("worldwide", session.Ui(() => document.Bookmarks["Clause_TradingLimits"].Range.Text));
+            Assert.Equal("Worldwide", session.Ui(() => Named(document, "TradingArea").Range.Text));
+        }
+    }
+}
