@@ -190,18 +190,18 @@ namespace Microsoft.Office.Interop.Word
         /// <summary>Fires ContentControlOnEnter and the extended controls' Entering.</summary>
         internal void RaiseEnter(ContentControl control)
         {
-            ContentControlOnEnter?.Invoke(control);
+            Application.Raise(() => ContentControlOnEnter?.Invoke(control));
             foreach (var extended in control.Extended.ToList())
-                extended.OnEntering();
+                Application.Raise(extended.OnEntering);
         }
 
         /// <summary>Fires ContentControlOnExit and the extended controls' Exiting and Validated; false when cancelled.</summary>
         internal bool RaiseExit(ContentControl control)
         {
             bool cancel = false;
-            ContentControlOnExit?.Invoke(control, ref cancel);
+            Application.Raise(() => ContentControlOnExit?.Invoke(control, ref cancel));
             foreach (var extended in control.Extended.ToList())
-                cancel |= !extended.OnExiting();
+                Application.Raise(() => cancel |= !extended.OnExiting());
             return !cancel;
         }
 

@@ -1,0 +1,211 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+using ZALBEFEN.Addins.WindowsWordAddin.Components;
+using ZALBEFEN.Addins.WindowsWordAddin.Controls;
+using ZALBEFEN.Addins.WindowsWordAddin.Forms;
+using ZALBEFEN.Addins.WindowsWordAddin.Panes;
+using Office = Microsoft.Office.Core;
+using Word = Microsoft.Office.Interop.Word;
+
+namespace ZALBEFEN.Addins.WindowsWordAddin.Tests
+{
+    [Collection("Word")]
+    public class PaneTests
+    {
+        private const string SampleIdentifier = "3f2b8c1e-7d4a-4e9b-9c5d-2a6f1e8b7c40";
+
+        private static readonly ActionListItemType[] ContractActions =
+        {
+            ActionListItemType.FinalizeContract, ActionListItemType.ShowDocumentLinks, ActionListItemType.ShowRelevantTrainingLinks,
+            ActionListItemType.CompareDocuments, ActionListItemType.SetRevisionsAuthor
+        };
+
+        private readonly WordSession session;
+
+        public PaneTests(WordSession session)
+        {
+            this.session = session;
+        }
+
+        [Fact]
+        public void RibbonShowsThePaneWithTheDashboardAndNewContractShowsNewContract()
+        {
+            session.OpenSample();
+            session.Ui(() => session.Window.FindTaskPane("SmartCon").Visible = false);
+
+            session.Run(() => session.Window.ClickRibbonButton("ShowPane"));
+            session.Pump(300);
+            Assert.True(session.Ui(() => session.Window.FindTaskPane("SmartCon").Visible));
+            Assert.IsType<DashboardMessage>(Shown());
+
+            session.Run(() => session.Window.ClickRibbonButton("NewContract"));
+            session.Pump(300);
+            Assert.IsType<NewContract>(Shown());
+        }
+
+        [Fact]
+        public void SignOutSaysNotSignedInACancelledSignInKeepsItAndSignInLoadsUserAndPane()
+        {
+            try {
+                session.Run(() => session.Window.ClickRibbonButton("SignOut"));
+                Assert.Null(Globals.ThisAddIn.CurrentUserState);
+                Assert.Contains("You are not signed in", session.Ui(() => WordSession.Find<Label>(session.Pane, "lblStatusMessage").Text));
+                Assert.False(session.Ui(() => WordSession.Find<ListBox>(session.Pane, "ActionList").Visible));
+
+                session.Run(() => session.Window.ClickRibbonButton("SignIn"), WordSession.Press("Cancel"));
+                Assert.Null(Globals.ThisAddIn.CurrentUserState);
+            } finally {
+                session.Run(() => session.Window.ClickRibbonButton("SignIn"), WordSession.SignIn(WordSession.Alice));
+            }
+
+            Assert.Equal(WordSession.Alice, Globals.ThisAddIn.CurrentUserState.Identity.PrincipalName);
+            Assert.True(session.Ui(() => WordSession.Find<ListBox>(session.Pane, "ActionList").Visible));
+        }
+
+        [Fact]
+        public void ActionListFollowsTheDocumentAndTheUser()
+        {
+            session.OpenSample();
+            Assert.Subset(new HashSet<ActionListItemType>(Actions()), new HashSet<ActionListItemType>(ContractActions.Append(ActionListItemType.DocumentStorage)));
+
+            var blank = session.Ui(() => session.Application.Documents.Add());
+            try {
+                session.Run(() => session.Window.ClickRibbonButton("ShowPane"));
+                Assert.Empty(Actions().Intersect(ContractActions));
+                Assert.Contains(ActionListItemType.DocumentStorage, Actions());
+            } finally {
+                session.Ui(() => ((Word._Document)blank).Close());
+            }
+
+            session.OpenSample();
+            try {
+                SignInAs("carol@example.com");
+                Assert.Subset(new HashSet<ActionListItemType>(Actions()), new HashSet<ActionListItemType>(ContractActions));
+                Assert.DoesNotContain(ActionListItemType.DocumentStorage, Actions());
+            } finally {
+                SignInAs(WordSession.Alice);
+            }
+        }
+
+        [Fact]
+        public void PendingConsentShowsTheConsentListAndAcceptRebuildsThePane()
+        {
+            try {
+                SignInAs("dave@example.com");
+                session.Pump(500);
+                var link = session.Ui(() => WordSession.AllControls(session.Pane).OfType<ConsentLink>().Single());
+                Assert.False(session.Ui(() => WordSession.Find<ListBox>(session.Pane, "ActionList").Visible));
+                Assert.Equal("Data processing agreement 2024", session.Ui(() => WordSession.Find<LinkLabel>(link, "ConsentExternalLink").Text));
+
+                session.Run(() => WordSession.Find<Button>(link, "AcceptAll").PerformClick());
+
+                Assert.Empty(Globals.ThisAddIn.CurrentUserState.ConsentItems);
+                Assert.True(session.Ui(() => WordSession.Find<ListBox>(session.Pane, "ActionList").Visible));
+                Assert.Empty(session.Ui(() => WordSession.AllControls(session.Pane).OfType<ConsentList>().ToList()));
+            } finally {
+                SignInAs(WordSession.Alice);
+            }
+        }
+
+        [Fact]
+        public void LinksListTheContractsRowsAndViewClauseSelectsTheBookmark()
+        {
+            var document = session.OpenSample();
+
+            var rows = Rows(session.ShowAction(ActionListItemType.ShowDocumentLinks));
+            Assert.Equal(new[] { "Trading limits", "Hire payment", "Time charter guide" }, session.Ui(() => rows.Select(r => WordSession.Find<Label>(r, "LinkTitle").Text).ToArray()));
+            Assert.Equal(new[] { true, true, false }, session.Ui(() => rows.Select(r => WordSession.Find<LinkLabel>(r, "BookmarkLink").Visible).ToArray()));
+
+            session.Run(() => Click(WordSession.Find<LinkLabel>(rows[0], "BookmarkLink")));
+            var bookmark = session.Ui(() => document.Bookmarks["Clause_TradingLimits"].Range);
+            Assert.Equal((bookmark.Start, bookmark.End), session.Ui(() => (session.Application.Selection.Start, session.Application.Selection.End)));
+
+            var training = Rows(session.ShowAction(ActionListItemType.ShowRelevantTrainingLinks));
+            Assert.Equal(new[] { "Time charter e-learning", "Arbitration in London" }, session.Ui(() => training.Select(r => WordSession.Find<Label>(r, "LinkTitle").Text).ToArray()));
+        }
+
+        [Fact]
+        public void IdentifiesTheCurrentDocumentAndShowsTheDashboardForAContractWithoutContentControls()
+        {
+            session.OpenSample();
+            Assert.Equal("Current document is a valid SmartCon document", IdentifyCurrent());
+
+            var blank = session.Ui(() => session.Application.Documents.Add());
+            try {
+                Assert.Equal("Current document is not a valid SmartCon document", IdentifyCurrent());
+
+                session.Ui(() => ((Office.DocumentProperties)blank.CustomDocumentProperties).Add("SmartContractIdentifier", false, Office.MsoDocProperties.msoPropertyTypeString, SampleIdentifier));
+                Assert.Equal("Current document contains a valid SmartCon identifier, but does NOT contain any content controls.", IdentifyCurrent());
+
+                // The dashboard takes the missing-content-control branch; Mono's WebBrowser keeps no HTML to read back
+                session.Run(() => session.Window.ClickRibbonButton("ShowPane"));
+                Assert.IsType<DashboardMessage>(Shown());
+            } finally {
+                session.Ui(() => ((Word._Document)blank).Close());
+            }
+        }
+
+        [Fact]
+        public void IdentifiesAnotherFileChosenInTheFileDialog()
+        {
+            session.OpenSample();
+            var identification = session.ShowAction(ActionListItemType.DocumentIdentification);
+            var other = WordSession.Find<Button>(identification, "IdentityOtherDocument");
+            var result = WordSession.Find<TextBox>(identification, "IdentityResult");
+
+            session.Run(() => other.PerformClick(), ChooseFile(session.CopySample()));
+            Assert.Equal("The selected file is a valid SmartCon document owned by your company under security-group: Chartering, and is currently assigned to you", session.Ui(() => result.Text));
+
+            session.Run(() => other.PerformClick(), WordSession.Press("Cancel"));
+            Assert.Equal("", session.Ui(() => result.Text));
+        }
+
+        [Fact]
+        public void HelpTagShowsTheHelpDialog()
+        {
+            session.OpenSample();
+            var author = session.ShowAction(ActionListItemType.SetRevisionsAuthor);
+            var image = session.Ui(() => WordSession.Find<PictureBox>(WordSession.AllControls(author).OfType<HelpTag>().First(), "HelpProviderImage"));
+            Form dialog = null;
+
+            var texts = session.Run(() => Click(image), form => { dialog = form; form.Close(); });
+
+            Assert.IsType<InformationDialogueHtml>(dialog);
+            Assert.StartsWith("SmartCon help", texts.Single());
+        }
+
+        private Control Shown() => session.Ui(() => WordSession.Find<Panel>(session.Pane, "ActionContainer").Controls.Cast<Control>().FirstOrDefault());
+
+        private List<ActionListItemType> Actions() => session.Ui(() => WordSession.Find<ListBox>(session.Pane, "ActionList").Items.Cast<ActionListItem>().Select(i => i.ItemType).ToList());
+
+        private List<DocumentLink> Rows(Control linkList) => session.Ui(() => linkList.Controls.OfType<DocumentLink>().ToList());
+
+        private string IdentifyCurrent()
+        {
+            var identification = session.ShowAction(ActionListItemType.DocumentIdentification);
+            session.Run(() => WordSession.Find<Button>(identification, "IdentityCurrentDocument").PerformClick());
+            return session.Ui(() => WordSession.Find<TextBox>(identification, "IdentityResult").Text);
+        }
+
+        /// <summary>Signs out, then in as the account; signing in over a session keeps the old token for ten minutes.</summary>
+        private void SignInAs(string account)
+        {
+            session.Run(() => session.Window.ClickRibbonButton("SignOut"));
+            session.Run(() => session.Window.ClickRibbonButton("SignIn"), WordSession.SignIn(account));
+        }
+
+        /// <summary>Answers Mono's file dialog: the path typed into its file-name box, then Open.</summary>
+        private static Action<Form> ChooseFile(string path) => form =>
+        {
+            WordSession.AllControls(form).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
+            WordSession.Press("Open")(form);
+        };
+
+        /// <summary>Link labels and picture boxes have no PerformClick; their click handlers hang on Click.</summary>
+        private static void Click(Control control) => typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { EventArgs.Empty });
+    }
+}
