@@ -10,6 +10,7 @@ using ZALBEFEN.Addins.WindowsWordAddin.Forms;
 using ZALBEFEN.Addins.WindowsWordAddin.Panes;
 using Office = Microsoft.Office.Core;
 using Word = Microsoft.Office.Interop.Word;
+using static ZALBEFEN.Addins.WindowsWordAddin.Tests.WordSession;
 
 namespace ZALBEFEN.Addins.WindowsWordAddin.Tests
 {
@@ -37,12 +38,12 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Tests
             session.OpenSample();
             session.Ui(() => session.Window.FindTaskPane("SmartCon").Visible = false);
 
-            session.Run(() => session.Window.ClickRibbonButton("ShowPane"));
+            Ribbon("ShowPane");
             session.Pump(300);
             Assert.True(session.Ui(() => session.Window.FindTaskPane("SmartCon").Visible));
             Assert.IsType<DashboardMessage>(Shown());
 
-            session.Run(() => session.Window.ClickRibbonButton("NewContract"));
+            Ribbon("NewContract");
             session.Pump(300);
             Assert.IsType<NewContract>(Shown());
         }
@@ -51,19 +52,19 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Tests
         public void SignOutSaysNotSignedInACancelledSignInKeepsItAndSignInLoadsUserAndPane()
         {
             try {
-                session.Run(() => session.Window.ClickRibbonButton("SignOut"));
-                Assert.Null(Globals.ThisAddIn.CurrentUserState);
-                Assert.Contains("You are not signed in", session.Ui(() => WordSession.Find<Label>(session.Pane, "lblStatusMessage").Text));
-                Assert.False(session.Ui(() => WordSession.Find<ListBox>(session.Pane, "ActionList").Visible));
+                Ribbon("SignOut");
+                Assert.Null(AddIn.CurrentUserState);
+                Assert.Contains("You are not signed in", session.Ui(() => Find<Label>(session.Pane, "lblStatusMessage").Text));
+                Assert.False(session.Ui(() => ActionList.Visible));
 
-                session.Run(() => session.Window.ClickRibbonButton("SignIn"), WordSession.Press("Cancel"));
-                Assert.Null(Globals.ThisAddIn.CurrentUserState);
+                Ribbon("SignIn", Press("Cancel"));
+                Assert.Null(AddIn.CurrentUserState);
             } finally {
-                session.Run(() => session.Window.ClickRibbonButton("SignIn"), WordSession.SignIn(WordSession.Alice));
+                Ribbon("SignIn", SignIn(Alice));
             }
 
-            Assert.Equal(WordSession.Alice, Globals.ThisAddIn.CurrentUserState.Identity.PrincipalName);
-            Assert.True(session.Ui(() => WordSession.Find<ListBox>(session.Pane, "ActionList").Visible));
+            Assert.Equal(Alice, AddIn.CurrentUserState.Identity.PrincipalName);
+            Assert.True(session.Ui(() => ActionList.Visible));
         }
 
         [Fact]
@@ -74,7 +75,7 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Tests
 
             var blank = session.Ui(() => session.Application.Documents.Add());
             try {
-                session.Run(() => session.Window.ClickRibbonButton("ShowPane"));
+                Ribbon("ShowPane");
                 Assert.Empty(Actions().Intersect(ContractActions));
                 Assert.Contains(ActionListItemType.DocumentStorage, Actions());
             } finally {
@@ -87,7 +88,7 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Tests
                 Assert.Subset(new HashSet<ActionListItemType>(Actions()), new HashSet<ActionListItemType>(ContractActions));
                 Assert.DoesNotContain(ActionListItemType.DocumentStorage, Actions());
             } finally {
-                SignInAs(WordSession.Alice);
+                SignInAs(Alice);
             }
         }
 
@@ -97,17 +98,17 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Tests
             try {
                 SignInAs("dave@example.com");
                 session.Pump(500);
-                var link = session.Ui(() => WordSession.AllControls(session.Pane).OfType<ConsentLink>().Single());
-                Assert.False(session.Ui(() => WordSession.Find<ListBox>(session.Pane, "ActionList").Visible));
-                Assert.Equal("Data processing agreement 2024", session.Ui(() => WordSession.Find<LinkLabel>(link, "ConsentExternalLink").Text));
+                var link = session.Ui(() => AllControls(session.Pane).OfType<ConsentLink>().Single());
+                Assert.False(session.Ui(() => ActionList.Visible));
+                Assert.Equal("Data processing agreement 2024", session.Ui(() => Find<LinkLabel>(link, "ConsentExternalLink").Text));
 
-                session.Run(() => WordSession.Find<Button>(link, "AcceptAll").PerformClick());
+                session.Run(() => Find<Button>(link, "AcceptAll").PerformClick());
 
-                Assert.Empty(Globals.ThisAddIn.CurrentUserState.ConsentItems);
-                Assert.True(session.Ui(() => WordSession.Find<ListBox>(session.Pane, "ActionList").Visible));
-                Assert.Empty(session.Ui(() => WordSession.AllControls(session.Pane).OfType<ConsentList>().ToList()));
+                Assert.Empty(AddIn.CurrentUserState.ConsentItems);
+                Assert.True(session.Ui(() => ActionList.Visible));
+                Assert.Empty(session.Ui(() => AllControls(session.Pane).OfType<ConsentList>().ToList()));
             } finally {
-                SignInAs(WordSession.Alice);
+                SignInAs(Alice);
             }
         }
 
@@ -117,15 +118,15 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Tests
             var document = session.OpenSample();
 
             var rows = Rows(session.ShowAction(ActionListItemType.ShowDocumentLinks));
-            Assert.Equal(new[] { "Trading limits", "Hire payment", "Time charter guide" }, session.Ui(() => rows.Select(r => WordSession.Find<Label>(r, "LinkTitle").Text).ToArray()));
-            Assert.Equal(new[] { true, true, false }, session.Ui(() => rows.Select(r => WordSession.Find<LinkLabel>(r, "BookmarkLink").Visible).ToArray()));
+            Assert.Equal(new[] { "Trading limits", "Hire payment", "Time charter guide" }, session.Ui(() => rows.Select(r => Find<Label>(r, "LinkTitle").Text).ToArray()));
+            Assert.Equal(new[] { true, true, false }, session.Ui(() => rows.Select(r => Find<LinkLabel>(r, "BookmarkLink").Visible).ToArray()));
 
-            session.Run(() => Click(WordSession.Find<LinkLabel>(rows[0], "BookmarkLink")));
+            session.Run(() => Click(Find<LinkLabel>(rows[0], "BookmarkLink")));
             var bookmark = session.Ui(() => document.Bookmarks["Clause_TradingLimits"].Range);
             Assert.Equal((bookmark.Start, bookmark.End), session.Ui(() => (session.Application.Selection.Start, session.Application.Selection.End)));
 
             var training = Rows(session.ShowAction(ActionListItemType.ShowRelevantTrainingLinks));
-            Assert.Equal(new[] { "Time charter e-learning", "Arbitration in London" }, session.Ui(() => training.Select(r => WordSession.Find<Label>(r, "LinkTitle").Text).ToArray()));
+            Assert.Equal(new[] { "Time charter e-learning", "Arbitration in London" }, session.Ui(() => training.Select(r => Find<Label>(r, "LinkTitle").Text).ToArray()));
         }
 
         [Fact]
@@ -138,11 +139,11 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Tests
             try {
                 Assert.Equal("Current document is not a valid SmartCon document", IdentifyCurrent());
 
-                session.Ui(() => ((Office.DocumentProperties)blank.CustomDocumentProperties).Add("SmartContractIdentifier", false, Office.MsoDocProperties.msoPropertyTypeString, SampleIdentifier));
+                session.Ui(() => ((Office.DocumentProperties)(object)blank.CustomDocumentProperties).Add("SmartContractIdentifier", false, Office.MsoDocProperties.msoPropertyTypeString, SampleIdentifier));
                 Assert.Equal("Current document contains a valid SmartCon identifier, but does NOT contain any content controls.", IdentifyCurrent());
 
                 // The dashboard takes the missing-content-control branch; Mono's WebBrowser keeps no HTML to read back
-                session.Run(() => session.Window.ClickRibbonButton("ShowPane"));
+                Ribbon("ShowPane");
                 Assert.IsType<DashboardMessage>(Shown());
             } finally {
                 session.Ui(() => ((Word._Document)blank).Close());
@@ -154,13 +155,13 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Tests
         {
             session.OpenSample();
             var identification = session.ShowAction(ActionListItemType.DocumentIdentification);
-            var other = WordSession.Find<Button>(identification, "IdentityOtherDocument");
-            var result = WordSession.Find<TextBox>(identification, "IdentityResult");
+            var other = Find<Button>(identification, "IdentityOtherDocument");
+            var result = Find<TextBox>(identification, "IdentityResult");
 
             session.Run(() => other.PerformClick(), ChooseFile(session.CopySample()));
             Assert.Equal("The selected file is a valid SmartCon document owned by your company under security-group: Chartering, and is currently assigned to you", session.Ui(() => result.Text));
 
-            session.Run(() => other.PerformClick(), WordSession.Press("Cancel"));
+            session.Run(() => other.PerformClick(), Press("Cancel"));
             Assert.Equal("", session.Ui(() => result.Text));
         }
 
@@ -169,7 +170,7 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Tests
         {
             session.OpenSample();
             var author = session.ShowAction(ActionListItemType.SetRevisionsAuthor);
-            var image = session.Ui(() => WordSession.Find<PictureBox>(WordSession.AllControls(author).OfType<HelpTag>().First(), "HelpProviderImage"));
+            var image = session.Ui(() => Find<PictureBox>(AllControls(author).OfType<HelpTag>().First(), "HelpProviderImage"));
             Form dialog = null;
 
             var texts = session.Run(() => Click(image), form => { dialog = form; form.Close(); });
@@ -178,31 +179,37 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Tests
             Assert.StartsWith("SmartCon help", texts.Single());
         }
 
-        private Control Shown() => session.Ui(() => WordSession.Find<Panel>(session.Pane, "ActionContainer").Controls.Cast<Control>().FirstOrDefault());
+        private static ThisAddIn AddIn => (ThisAddIn)typeof(ThisAddIn).Assembly.GetType("ZALBEFEN.Addins.WindowsWordAddin.Globals").GetProperty("ThisAddIn", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
 
-        private List<ActionListItemType> Actions() => session.Ui(() => WordSession.Find<ListBox>(session.Pane, "ActionList").Items.Cast<ActionListItem>().Select(i => i.ItemType).ToList());
+        private List<string> Ribbon(string button, params Action<Form>[] answers) => session.Run(() => session.Window.ClickRibbonButton(button), answers);
+
+        private ComboBox ActionList => Find<ComboBox>(session.Pane, "ActionList");
+
+        private Control Shown() => session.Ui(() => Find<Panel>(session.Pane, "ActionContainer").Controls.Cast<Control>().FirstOrDefault());
+
+        private List<ActionListItemType> Actions() => session.Ui(() => ActionList.Items.Cast<ActionListItem>().Select(i => i.ItemType).ToList());
 
         private List<DocumentLink> Rows(Control linkList) => session.Ui(() => linkList.Controls.OfType<DocumentLink>().ToList());
 
         private string IdentifyCurrent()
         {
             var identification = session.ShowAction(ActionListItemType.DocumentIdentification);
-            session.Run(() => WordSession.Find<Button>(identification, "IdentityCurrentDocument").PerformClick());
-            return session.Ui(() => WordSession.Find<TextBox>(identification, "IdentityResult").Text);
+            session.Run(() => Find<Button>(identification, "IdentityCurrentDocument").PerformClick());
+            return session.Ui(() => Find<TextBox>(identification, "IdentityResult").Text);
         }
 
         /// <summary>Signs out, then in as the account; signing in over a session keeps the old token for ten minutes.</summary>
         private void SignInAs(string account)
         {
-            session.Run(() => session.Window.ClickRibbonButton("SignOut"));
-            session.Run(() => session.Window.ClickRibbonButton("SignIn"), WordSession.SignIn(account));
+            Ribbon("SignOut");
+            Ribbon("SignIn", SignIn(account));
         }
 
         /// <summary>Answers Mono's file dialog: the path typed into its file-name box, then Open.</summary>
         private static Action<Form> ChooseFile(string path) => form =>
         {
-            WordSession.AllControls(form).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
-            WordSession.Press("Open")(form);
+            AllControls(form).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
+            Press("Open")(form);
         };
 
         /// <summary>Link labels and picture boxes have no PerformClick; their click handlers hang on Click.</summary>

@@ -31,6 +31,17 @@ namespace Microsoft.Office.Interop.Word
         private bool updating;
         private bool refreshPending;
 
+        /// <summary>
+        /// Mono's engine-less WebBrowser forgets it was set up once any WebBrowser is disposed (its list of bound
+        /// browsers stays empty), and a live one then throws when its form is disabled, as every modal dialog does.
+        /// A placeholder entry in that list keeps it set up for the add-ins' WebBrowsers.
+        /// </summary>
+        static ApplicationWindow()
+        {
+            var bound = Type.GetType("Mono.NullBrowser.Base, Mono.WebBrowser")?.GetField("boundControls", BindingFlags.NonPublic | BindingFlags.Static);
+            ((System.Collections.Hashtable)bound?.GetValue(null))?.Add(new object(), null);
+        }
+
         internal ApplicationWindow(Application application)
         {
             this.application = application;
