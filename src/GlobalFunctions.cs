@@ -170,6 +170,31 @@ namespace ZALBEFEN.Addins.WindowsWordAddin
         }
 
         /// <summary>
+        /// Stores the active document with the request, its file and this device filled in. Null
+        /// when the document cannot be read.
+        /// </summary>
+        public static CustomerStorageFileSaveResponse SaveCurrentDocumentToStorage(CustomerStorageFileSaveRequest request)
+        {
+            SetBusyState(true);
+
+            try
+            {
+                var fileBytes = SaveAndReadCurrentDocument(true);
+                if (fileBytes == null)
+                    return null;
+
+                request.DeviceName = Environment.MachineName;
+                request.File = new ClientFile { FileName = Globals.ThisAddIn.Application.ActiveDocument.Name, FileContent = fileBytes };
+
+                return GatewayFunctions.SaveStorageFile(request).Result;
+            }
+            finally
+            {
+                SetBusyState(false);
+            }
+        }
+
+        /// <summary>
         /// True when the active document is saved under a local (or network) path, false for a
         /// new unsaved document or one opened from a web location.
         /// </summary>

@@ -740,6 +740,10 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Forms
         {
             var fileId = Convert.ToInt64(MyFileGridView.Rows[e.RowIndex].Cells[0].Value);
 
+            // Mono raises RowEnter before a new row's cells are filled.
+            if (fileId == 0)
+                return;
+
             MySelectedFileContainer.Visible = true;
 
             var myFile = CurrentMyFileList.Single(x => x.Id == fileId);

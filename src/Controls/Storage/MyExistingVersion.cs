@@ -181,29 +181,13 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Controls.Storage
             if (MessageBox.Show("Are you sure you wish to overwrite this version with your current document?", "Please confirm", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
                 return;
 
-            GlobalFunctions.SetBusyState(true);
-            var fileBytes = GlobalFunctions.SaveAndReadCurrentDocument(true);
-
-            if (fileBytes == null)
-            {
-                GlobalFunctions.SetBusyState(false);
-                return;
-            }
-
-            var response = GatewayFunctions.SaveStorageFile(new CustomerStorageFileSaveRequest
+            var response = GlobalFunctions.SaveCurrentDocumentToStorage(new CustomerStorageFileSaveRequest
             {
                 VersionId = _version.Id,
-                Comment = _version.Comment,
-                DeviceName = Environment.MachineName,
-                File = new ClientFile
-                {
-                    FileName = Globals.ThisAddIn.Application.ActiveDocument.Name,
-                    FileContent = fileBytes
-                }
-            }).Result;
-            GlobalFunctions.SetBusyState(false);
+                Comment = _version.Comment
+            });
 
-            if (ShowResponse(response, "overwrite"))
+            if (response != null && ShowResponse(response, "overwrite"))
                 OnRefreshVersions(_version.Id);
         }
 

@@ -29,30 +29,16 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Controls.Storage
         {
             try
             {
-                GlobalFunctions.SetBusyState(true);
-
-                var fileBytes = GlobalFunctions.SaveAndReadCurrentDocument(true);
-                if (fileBytes == null)
-                {
-                    GlobalFunctions.SetBusyState(false);
-                    return;
-                }
-
                 // Version 0 asks for a new version; the stored file is found from the document's
                 // identifier in the content.
-                var response = GatewayFunctions.SaveStorageFile(new CustomerStorageFileSaveRequest
+                var response = GlobalFunctions.SaveCurrentDocumentToStorage(new CustomerStorageFileSaveRequest
                 {
                     VersionId = 0,
-                    Comment = VersionComment.Text,
-                    DeviceName = Environment.MachineName,
-                    File = new ClientFile
-                    {
-                        FileName = Globals.ThisAddIn.Application.ActiveDocument.Name,
-                        FileContent = fileBytes
-                    }
-                }).Result;
+                    Comment = VersionComment.Text
+                });
 
-                GlobalFunctions.SetBusyState(false);
+                if (response == null)
+                    return;
 
                 if (!response.Success)
                 {
@@ -69,7 +55,6 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Controls.Storage
             }
             catch (Exception exception)
             {
-                GlobalFunctions.SetBusyState(false);
                 MessageBox.Show("An error occured while trying to store your version. Please try again later", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 GlobalFunctions.WriteApplicationLog(exception.ToString());
             }

@@ -55,30 +55,16 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Controls.Storage
 
             try
             {
-                GlobalFunctions.SetBusyState(true);
-
-                var fileBytes = GlobalFunctions.SaveAndReadCurrentDocument(true);
-                if (fileBytes == null)
-                {
-                    GlobalFunctions.SetBusyState(false);
-                    return;
-                }
-
-                var response = GatewayFunctions.SaveStorageFile(new CustomerStorageFileSaveRequest
+                var response = GlobalFunctions.SaveCurrentDocumentToStorage(new CustomerStorageFileSaveRequest
                 {
                     VersionId = 0,
                     CustomerFolderId = ((CustomerStorageFolder)StorageFolderList.SelectedItem).Id,
                     StorageName = StorageName.Text,
-                    Comment = VersionComment.Text,
-                    DeviceName = Environment.MachineName,
-                    File = new ClientFile
-                    {
-                        FileName = Globals.ThisAddIn.Application.ActiveDocument.Name,
-                        FileContent = fileBytes
-                    }
-                }).Result;
+                    Comment = VersionComment.Text
+                });
 
-                GlobalFunctions.SetBusyState(false);
+                if (response == null)
+                    return;
 
                 if (!response.Success)
                 {
@@ -96,7 +82,6 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Controls.Storage
             }
             catch (Exception exception)
             {
-                GlobalFunctions.SetBusyState(false);
                 MessageBox.Show("An error occured while trying to store your document. Please try again later", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 GlobalFunctions.WriteApplicationLog(exception.ToString());
             }

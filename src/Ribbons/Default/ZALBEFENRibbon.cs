@@ -12,7 +12,7 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Ribbons.Default
     [ComVisible(true)]
     public class ZALBEFENRibbon : Office.IRibbonExtensibility
     {
-        private Office.IRibbonUI ribbon;
+        protected Office.IRibbonUI ribbon;
 
         public ZALBEFENRibbon()
         {
@@ -20,7 +20,7 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Ribbons.Default
 
         #region IRibbonExtensibility Members
 
-        public string GetCustomUI(string ribbonID)
+        public virtual string GetCustomUI(string ribbonID)
         {
             return GetResourceText("ZALBEFEN.Addins.WindowsWordAddin.Ribbons.Default.ZALBEFENRibbon.xml");
         }
@@ -68,7 +68,7 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Ribbons.Default
 
         #region Helpers
 
-        private static string GetResourceText(string resourceName)
+        protected static string GetResourceText(string resourceName)
         {
             Assembly asm = Assembly.GetExecutingAssembly();
             string[] resourceNames = asm.GetManifestResourceNames();
