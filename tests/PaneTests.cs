@@ -84,11 +84,11 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Tests
 
             session.OpenSample();
             try {
-                SignInAs("carol@example.com");
+                session.SignInAs("carol@example.com");
                 Assert.Subset(new HashSet<ActionListItemType>(Actions()), new HashSet<ActionListItemType>(ContractActions));
                 Assert.DoesNotContain(ActionListItemType.DocumentStorage, Actions());
             } finally {
-                SignInAs(Alice);
+                session.SignInAs(Alice);
             }
         }
 
@@ -96,7 +96,7 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Tests
         public void PendingConsentShowsTheConsentListAndAcceptRebuildsThePane()
         {
             try {
-                SignInAs("dave@example.com");
+                session.SignInAs("dave@example.com");
                 session.Pump(500);
                 var link = session.Ui(() => AllControls(session.Pane).OfType<ConsentLink>().Single());
                 Assert.False(session.Ui(() => ActionList.Visible));
@@ -108,7 +108,7 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Tests
                 Assert.True(session.Ui(() => ActionList.Visible));
                 Assert.Empty(session.Ui(() => AllControls(session.Pane).OfType<ConsentList>().ToList()));
             } finally {
-                SignInAs(Alice);
+                session.SignInAs(Alice);
             }
         }
 
@@ -196,13 +196,6 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Tests
             var identification = session.ShowAction(ActionListItemType.DocumentIdentification);
             session.Run(() => Find<Button>(identification, "IdentityCurrentDocument").PerformClick());
             return session.Ui(() => Find<TextBox>(identification, "IdentityResult").Text);
-        }
-
-        /// <summary>Signs out, then in as the account; signing in over a session keeps the old token for ten minutes.</summary>
-        private void SignInAs(string account)
-        {
-            Ribbon("SignOut");
-            Ribbon("SignIn", SignIn(account));
         }
 
         /// <summary>Answers Mono's file dialog: the path typed into its file-name box, then Open.</summary>

@@ -40,7 +40,7 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Tests
                 FirstApplication.Window.Show();
                 WordHost.AddinLoader.Load(FirstApplication);
                 ready.Set();
-                System.Windows.Forms.Application.Run(FirstApplication.Window);
+                System.Windows.Forms.Application.Run();
             });
             uiThread.SetApartmentState(ApartmentState.STA);
             uiThread.Start();
@@ -59,6 +59,9 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Tests
                 return application;
             });
             Window = Application.Window;
+            // Mono's engine-less WebBrowser throws when a dialog of another thread (the sign-in prompt) disables
+            // its form, so the first window's dashboard goes with it
+            Ui(() => FirstApplication.Window.Close());
             Pump(5500);
         }
 
@@ -144,6 +147,13 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Tests
             } catch (InvalidOperationException) {
                 return new List<Form>();
             }
+        }
+
+        /// <summary>Signs out, then in as the account; signing in over a session keeps the old token for ten minutes.</summary>
+        public void SignInAs(string account)
+        {
+            Run(() => Window.ClickRibbonButton("SignOut"));
+            Run(() => Window.ClickRibbonButton("SignIn"), SignIn(account));
         }
 
         /// <summary>Clicks the dialog's button with this text.</summary>

@@ -523,7 +523,7 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Forms
                         }
                     }
 
-                    if (CompanyFolderList.SelectedNode.Level == 1)
+                    if (selectedFolderTreeNode.Level == 1)
                     {
                         if (!request.ParentFolderId.HasValue) //is sub folder but becomes root
                         {
