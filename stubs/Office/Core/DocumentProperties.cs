@@ -12,11 +12,7 @@ namespace Microsoft.Office.Core
 {
     public enum MsoDocProperties
     {
-        msoPropertyTypeNumber = 1,
-        msoPropertyTypeBoolean = 2,
-        msoPropertyTypeDate = 3,
-        msoPropertyTypeString = 4,
-        msoPropertyTypeFloat = 5
+        msoPropertyTypeString = 4
     }
 
     public class DocumentProperties : IEnumerable
@@ -30,21 +26,7 @@ namespace Microsoft.Office.Core
             this.package = package;
         }
 
-        public int Count => Items().Count;
-
-        public DocumentProperty this[object Index]
-        {
-            get
-            {
-                var items = Items();
-                var found = Index is int i ? items[i - 1] : items.FirstOrDefault(p => string.Equals(p.Name, (string)Index, StringComparison.OrdinalIgnoreCase));
-                if (found == null)
-                    throw new ArgumentException("No custom document property named " + Index);
-                return found;
-            }
-        }
-
-        public DocumentProperty Add(string Name, bool LinkToContent, object Type = null, object Value = null, object LinkSource = null)
+        public DocumentProperty Add(string Name, bool LinkToContent, object Type = null, object Value = null)
         {
             var part = package.CustomFilePropertiesPart ?? package.AddCustomFilePropertiesPart();
             if (part.Properties == null)
@@ -85,26 +67,6 @@ namespace Microsoft.Office.Core
         }
 
         public string Name => element.Name?.Value;
-
-        public MsoDocProperties Type
-        {
-            get
-            {
-                switch (element.FirstChild)
-                {
-                    case VT.VTInt32 _:
-                        return MsoDocProperties.msoPropertyTypeNumber;
-                    case VT.VTBool _:
-                        return MsoDocProperties.msoPropertyTypeBoolean;
-                    case VT.VTFileTime _:
-                        return MsoDocProperties.msoPropertyTypeDate;
-                    case VT.VTDouble _:
-                        return MsoDocProperties.msoPropertyTypeFloat;
-                    default:
-                        return MsoDocProperties.msoPropertyTypeString;
-                }
-            }
-        }
 
         public dynamic Value
         {
@@ -150,14 +112,6 @@ namespace Microsoft.Office.Core
                         break;
                 }
             }
-        }
-
-        public void Delete()
-        {
-            var properties = (Properties)element.Parent;
-            element.Remove();
-            if (properties != null)
-                DocumentProperties.Renumber(properties);
         }
     }
 }

@@ -9,21 +9,10 @@ namespace Microsoft.Office.Core
 
     public interface IRibbonUI
     {
-        void Invalidate();
-
-        void InvalidateControl(string ControlID);
-
-        void ActivateTab(string ControlID);
-
         void ActivateTabMso(string ControlID);
     }
 
     public interface IRibbonControl
     {
-        string Id { get; }
-
-        object Context { get; }
-
-        string Tag { get; }
     }
 }

@@ -10,10 +10,7 @@ namespace Microsoft.VisualStudio.Tools.Applications.Runtime
     {
         public StartupObjectAttribute(int index)
         {
-            Index = index;
         }
-
-        public int Index { get; }
     }
 
     /// <summary>What the host calls on an add-in, in this order: Initialize, InitializeDataBindings,

@@ -3,7 +3,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
 using Microsoft.Office.Core;
@@ -12,7 +11,7 @@ using WordInterop = Microsoft.Office.Interop.Word;
 
 namespace Microsoft.Office.Tools
 {
-    public abstract class AddInBase : IEntryPoint, ISupportInitialize
+    public abstract class AddInBase : IEntryPoint
     {
         private readonly IServiceProvider serviceProvider;
 
@@ -93,7 +92,7 @@ namespace Microsoft.Office.Tools
         }
     }
 
-    public sealed class CustomTaskPaneCollection : IEnumerable<CustomTaskPane>, ISupportInitialize, IDisposable
+    public sealed class CustomTaskPaneCollection : IEnumerable<CustomTaskPane>, IDisposable
     {
         private readonly List<CustomTaskPane> panes = new List<CustomTaskPane>();
         private readonly WordInterop.Application application;
@@ -103,10 +102,6 @@ namespace Microsoft.Office.Tools
             this.application = application;
             application.TaskPaneCollections.Add(this);
         }
-
-        public int Count => panes.Count;
-
-        public CustomTaskPane this[int Index] => panes[Index];
 
         public CustomTaskPane Add(UserControl control, string title)
         {
@@ -125,11 +120,6 @@ namespace Microsoft.Office.Tools
                 customTaskPane.Control.Dispose();
             }
             return removed;
-        }
-
-        public void RemoveAt(int index)
-        {
-            Remove(panes[index]);
         }
 
         public IEnumerator<CustomTaskPane> GetEnumerator() => panes.ToList().GetEnumerator();
@@ -165,8 +155,6 @@ namespace Microsoft.Office.Tools
             this.application = application;
         }
 
-        public event EventHandler VisibleChanged;
-
         public UserControl Control { get; }
 
         public string Title { get; }
@@ -190,12 +178,11 @@ namespace Microsoft.Office.Tools
                     return;
                 visible = value;
                 application.OnTaskPanesChanged();
-                VisibleChanged?.Invoke(this, EventArgs.Empty);
             }
         }
     }
 
-    public sealed class SmartTagCollection : ISupportInitialize, IDisposable
+    public sealed class SmartTagCollection : IDisposable
     {
         public void BeginInit()
         {

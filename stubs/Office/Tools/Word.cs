@@ -3,7 +3,6 @@
 // Entering/Exiting/Validated events fire when the Word stand-in's window enters or leaves the content control.
 using System;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.Linq;
 using WordInterop = Microsoft.Office.Interop.Word;
 
@@ -13,19 +12,16 @@ namespace Microsoft.Office.Tools.Word
     {
         public Document GetVstoObject(WordInterop.Document document)
         {
-            return document.Extended ?? (document.Extended = new Document(document));
+            return document.Extended ?? (document.Extended = new Document());
         }
     }
 
     public class Document
     {
-        internal Document(WordInterop.Document document)
+        internal Document()
         {
-            InnerObject = document;
             Controls = new ControlCollection();
         }
-
-        public WordInterop.Document InnerObject { get; }
 
         public ControlCollection Controls { get; }
     }
@@ -38,12 +34,6 @@ namespace Microsoft.Office.Tools.Word
         {
         }
 
-        public int Count => controls.Count;
-
-        public object this[string name] => controls.FirstOrDefault(c => c.Name == name) ?? throw new ArgumentOutOfRangeException(nameof(name), "No control named " + name);
-
-        public object this[int index] => controls[index];
-
         public ContentControl AddContentControl(WordInterop.ContentControl contentControl, string name)
         {
             if (Contains(name))
@@ -55,16 +45,6 @@ namespace Microsoft.Office.Tools.Word
         }
 
         public bool Contains(string name) => controls.Any(c => c.Name == name);
-
-        public bool Remove(string name)
-        {
-            var control = controls.FirstOrDefault(c => c.Name == name);
-            if (control == null)
-                return false;
-            controls.Remove(control);
-            control.InnerObject.Extended.Remove(control);
-            return true;
-        }
     }
 
     public delegate void ContentControlEnteringEventHandler(object sender, ContentControlEnteringEventArgs e);
@@ -77,7 +57,6 @@ namespace Microsoft.Office.Tools.Word
 
     public class ContentControlExitingEventArgs : EventArgs
     {
-        public bool Cancel { get; set; }
     }
 
     public class ContentControl
@@ -91,8 +70,6 @@ namespace Microsoft.Office.Tools.Word
         public event ContentControlEnteringEventHandler Entering;
 
         public event ContentControlExitingEventHandler Exiting;
-
-        public event CancelEventHandler Validating;
 
         public event EventHandler Validated;
 
@@ -108,14 +85,7 @@ namespace Microsoft.Office.Tools.Word
 
         public string Tag
         {
-            get => InnerObject.Tag;
             set => InnerObject.Tag = value;
-        }
-
-        public string Title
-        {
-            get => InnerObject.Title;
-            set => InnerObject.Title = value;
         }
 
         internal void OnEntering()
@@ -123,18 +93,10 @@ namespace Microsoft.Office.Tools.Word
             Entering?.Invoke(this, new ContentControlEnteringEventArgs());
         }
 
-        internal bool OnExiting()
+        internal void OnExiting()
         {
-            var args = new ContentControlExitingEventArgs();
-            Exiting?.Invoke(this, args);
-            if (args.Cancel)
-                return false;
-            var validating = new CancelEventArgs();
-            Validating?.Invoke(this, validating);
-            if (validating.Cancel)
-                return false;
+            Exiting?.Invoke(this, new ContentControlExitingEventArgs());
             Validated?.Invoke(this, EventArgs.Empty);
-            return true;
         }
     }
 }

@@ -54,7 +54,6 @@ namespace Microsoft.Office.Interop.Word
 
         public string Version => "16.0";
 
-        /// <summary>The window of this Word stand-in, made on first use.</summary>
         public ApplicationWindow Window => window ?? (window = new ApplicationWindow(this));
 
         /// <summary>Every task pane of every add-in, visible or not.</summary>
@@ -121,7 +120,6 @@ namespace Microsoft.Office.Interop.Word
             Raise(() => DocumentChange?.Invoke());
         }
 
-        /// <summary>Fires DocumentBeforeSave; false when a handler cancels the save.</summary>
         internal bool BeforeSave(Document document)
         {
             bool saveAsUI = false;
@@ -173,14 +171,12 @@ namespace Microsoft.Office.Interop.Word
 
         public int Count => documents.Count;
 
-        public Document this[object Index] => Index is int i ? documents[i - 1] : documents.First(d => d.Name == (string)Index || d.FullName == (string)Index);
-
-        public Document Open(object FileName, object ConfirmConversions = null, object ReadOnly = null, object AddToRecentFiles = null)
+        public Document Open(object FileName)
         {
             return application.Open((string)FileName);
         }
 
-        public Document Add(object Template = null, object NewTemplate = null, object DocumentType = null, object Visible = null)
+        public Document Add()
         {
             return application.Add();
         }
@@ -194,26 +190,19 @@ namespace Microsoft.Office.Interop.Word
 
         public bool IsRecordingCustomRecord => level > 0;
 
-        public string CustomRecordName { get; private set; } = "";
-
-        public int CustomRecordLevel => level;
-
         /// <summary>Changes a document takes while a custom record is open are undone together.</summary>
         internal int Generation { get; private set; }
 
-        public void StartCustomRecord(string Name = "")
+        public void StartCustomRecord(string Name)
         {
             if (level++ == 0)
-            {
                 Generation++;
-                CustomRecordName = Name;
-            }
         }
 
         public void EndCustomRecord()
         {
-            if (level > 0 && --level == 0)
-                CustomRecordName = "";
+            if (level > 0)
+                level--;
         }
     }
 }

@@ -24,7 +24,6 @@ namespace Microsoft.Office.Interop.Word
         private readonly Label statusLabel = new Label { Dock = DockStyle.Bottom, Height = 20 };
         private readonly List<Panel> paneContainers = new List<Panel>();
         private readonly Dictionary<string, Control> fields = new Dictionary<string, Control>();
-        private readonly Dictionary<string, Button> ribbonButtons = new Dictionary<string, Button>();
         private readonly List<XElement> ribbonElements = new List<XElement>();
         private object ribbon;
         private Document shownDocument;
@@ -132,7 +131,6 @@ namespace Microsoft.Office.Interop.Word
                     var id = (string)element.Attribute("id");
                     var button = new Button { Name = id, Text = (string)element.Attribute("label") ?? id, AutoSize = true };
                     button.Click += (s, e) => Run(() => ClickRibbonButton(id));
-                    ribbonButtons[id] = button;
                     ribbonElements.Add(element);
                     buttons.Controls.Add(button);
                 }
@@ -142,35 +140,20 @@ namespace Microsoft.Office.Interop.Word
             var onLoad = (string)customUI.Attribute("onLoad");
             if (onLoad != null)
                 Callback(onLoad, new RibbonUI(this));
-            InvalidateRibbon(null);
-        }
-
-        /// <summary>The button made for the ribbon XML's &lt;button id="..."&gt;, or null.</summary>
-        public Button RibbonButton(string id)
-        {
-            return ribbonButtons.TryGetValue(id, out var button) ? button : null;
         }
 
         /// <summary>Calls the button's onAction callback on the ribbon object, as clicking the button does.</summary>
         public void ClickRibbonButton(string id)
         {
             var element = ribbonElements.First(e => (string)e.Attribute("id") == id);
-            Callback((string)element.Attribute("onAction"), new RibbonControl(id, (string)element.Attribute("tag"), application.ActiveDocument?.ActiveWindow));
+            Callback((string)element.Attribute("onAction"), new RibbonControl());
         }
 
-        /// <summary>A custom task pane by its title, or null.</summary>
         public CustomTaskPane FindTaskPane(string title)
         {
             return application.TaskPanes.FirstOrDefault(p => p.Title == title);
         }
 
-        /// <summary>The field shown for a content control (a ComboBox for drop-down lists and combo boxes, else a TextBox).</summary>
-        public Control FieldOf(ContentControl contentControl)
-        {
-            return fields.TryGetValue(contentControl.ID, out var field) ? field : null;
-        }
-
-        /// <summary>Brings the window up to date with the active document and the task panes.</summary>
         public void RefreshView()
         {
             refreshPending = false;
@@ -202,7 +185,6 @@ namespace Microsoft.Office.Interop.Word
             }
         }
 
-        /// <summary>Shows the content controls' text in blue.</summary>
         private void ColorContentControls(Document document)
         {
             if (document == null)
@@ -410,36 +392,16 @@ namespace Microsoft.Office.Interop.Word
             }
         }
 
-        private object Callback(string name, params object[] arguments)
+        private void Callback(string name, params object[] arguments)
         {
             var method = ribbon.GetType().GetMethod(name, BindingFlags.Public | BindingFlags.Instance) ?? throw new MissingMethodException(ribbon.GetType().FullName, name);
             try
             {
-                return method.Invoke(ribbon, arguments);
+                method.Invoke(ribbon, arguments);
             }
             catch (TargetInvocationException ex) when (ex.InnerException != null)
             {
                 System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(ex.InnerException).Throw();
-                throw;
-            }
-        }
-
-        /// <summary>Asks the ribbon's getLabel/getEnabled/getVisible callbacks again (all buttons, or the one with id).</summary>
-        private void InvalidateRibbon(string id)
-        {
-            foreach (var element in ribbonElements.Where(e => id == null || (string)e.Attribute("id") == id))
-            {
-                var button = ribbonButtons[(string)element.Attribute("id")];
-                var control = new RibbonControl(button.Name, (string)element.Attribute("tag"), application.ActiveDocument?.ActiveWindow);
-                var getLabel = (string)element.Attribute("getLabel");
-                if (getLabel != null)
-                    button.Text = (string)Callback(getLabel, control);
-                var getEnabled = (string)element.Attribute("getEnabled");
-                if (getEnabled != null)
-                    button.Enabled = (bool)Callback(getEnabled, control);
-                var getVisible = (string)element.Attribute("getVisible");
-                if (getVisible != null)
-                    button.Visible = (bool)Callback(getVisible, control);
             }
         }
 
@@ -452,29 +414,11 @@ namespace Microsoft.Office.Interop.Word
                 this.window = window;
             }
 
-            public void Invalidate() => window.InvalidateRibbon(null);
-
-            public void InvalidateControl(string ControlID) => window.InvalidateRibbon(ControlID);
-
-            public void ActivateTab(string ControlID) => window.ribbonTabs.SelectedTab = window.ribbonTabs.TabPages[ControlID];
-
-            public void ActivateTabMso(string ControlID) => ActivateTab(ControlID);
+            public void ActivateTabMso(string ControlID) => window.ribbonTabs.SelectedTab = window.ribbonTabs.TabPages[ControlID];
         }
 
         private sealed class RibbonControl : IRibbonControl
         {
-            internal RibbonControl(string id, string tag, object context)
-            {
-                Id = id;
-                Tag = tag;
-                Context = context;
-            }
-
-            public string Id { get; }
-
-            public object Context { get; }
-
-            public string Tag { get; }
         }
     }
 }

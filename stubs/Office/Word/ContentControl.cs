@@ -22,8 +22,6 @@ namespace Microsoft.Office.Interop.Word
 
         public int Count => items.Count;
 
-        public ContentControl this[object Index] => Index is int i ? items[i - 1] : items.First(c => c.ID == (string)Index);
-
         public IEnumerator GetEnumerator() => items.GetEnumerator();
     }
 
@@ -52,7 +50,6 @@ namespace Microsoft.Office.Interop.Word
         public string Title
         {
             get => Properties.GetFirstChild<W.SdtAlias>()?.Val?.Value ?? "";
-            set => SetProperty(string.IsNullOrEmpty(value) ? null : new W.SdtAlias { Val = value });
         }
 
         public WdContentControlType Type
@@ -165,7 +162,6 @@ namespace Microsoft.Office.Interop.Word
                 var value = Properties.GetFirstChild<W.Lock>()?.Val?.Value;
                 return value == W.LockingValues.SdtLocked || value == W.LockingValues.SdtContentLocked;
             }
-            set => SetLock(value, LockContents);
         }
 
         public bool Temporary
@@ -288,8 +284,6 @@ namespace Microsoft.Office.Interop.Word
             this.control = control;
         }
 
-        public int Count => Items().Count;
-
         public ContentControlListEntry this[int Index] => new ContentControlListEntry(control, Items()[Index - 1]);
 
         /// <summary>Adds an entry at Index (1-based; 0 adds it last). Without a value the value is the text.</summary>
@@ -332,26 +326,17 @@ namespace Microsoft.Office.Interop.Word
         public string Text
         {
             get => item.DisplayText?.Value ?? item.Value?.Value ?? "";
-            set => item.DisplayText = value;
         }
 
         public string Value
         {
             get => item.Value?.Value ?? "";
-            set => item.Value = value;
         }
-
-        public int Index => item.Parent == null ? 0 : item.Parent.Elements<W.ListItem>().ToList().IndexOf(item) + 1;
 
         /// <summary>Makes this entry the control's text, as choosing it in the drop-down does.</summary>
         public void Select()
         {
             control.SetText(Text);
-        }
-
-        public void Delete()
-        {
-            item.Remove();
         }
     }
 }

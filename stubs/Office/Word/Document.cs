@@ -16,7 +16,7 @@ using W = DocumentFormat.OpenXml.Wordprocessing;
 
 namespace Microsoft.Office.Interop.Word
 {
-    public class Document : _Document, DocumentEvents2_Event, IPersistFile
+    public class Document : _Document, IPersistFile
     {
         private readonly Application application;
         private readonly MemoryStream stream;
@@ -46,8 +46,6 @@ namespace Microsoft.Office.Interop.Word
 
         public event DocumentEvents2_ContentControlOnExitEventHandler ContentControlOnExit;
 
-        public Application Application => application;
-
         public string FullName { get; private set; }
 
         public string Name => System.IO.Path.GetFileName(FullName);
@@ -59,7 +57,7 @@ namespace Microsoft.Office.Interop.Word
 
         public Window ActiveWindow { get; }
 
-        public Bookmarks Bookmarks => new Bookmarks(this, Body.Descendants<W.BookmarkStart>().Where(b => b.Name != null && !b.Name.Value.StartsWith("_")).Select(b => new Bookmark(this, b.Name.Value)).ToList());
+        public Bookmarks Bookmarks => new Bookmarks(Body.Descendants<W.BookmarkStart>().Where(b => b.Name != null && !b.Name.Value.StartsWith("_")).Select(b => new Bookmark(this, b.Name.Value)).ToList());
 
         public ContentControls ContentControls => new ContentControls(ScanControls());
 
@@ -123,12 +121,7 @@ namespace Microsoft.Office.Interop.Word
             return new Range(this, Start is int s ? s : 0, End is int e ? e : length);
         }
 
-        public void Activate()
-        {
-            application.Activate(this);
-        }
-
-        public void Protect(WdProtectionType Type, object NoReset = null, object Password = null, object UseIRM = null, object EnforceStyleLock = null)
+        public void Protect(WdProtectionType Type, object NoReset)
         {
             var settingsPart = package.MainDocumentPart.DocumentSettingsPart ?? package.MainDocumentPart.AddNewPart<DocumentSettingsPart>();
             if (settingsPart.Settings == null)
@@ -144,28 +137,17 @@ namespace Microsoft.Office.Interop.Word
             Saved = false;
         }
 
-        public void Unprotect(object Password = null)
-        {
-            Protect(WdProtectionType.wdNoProtection);
-        }
-
         /// <summary>Undoes the last change to the text or content controls (a custom undo record counts as one).</summary>
-        public bool Undo(object Times = null)
+        public bool Undo()
         {
-            int times = Times is int t ? t : 1;
-            bool undone = false;
-            while (times-- > 0 && undoStack.Count > 0)
-            {
-                var body = Body;
-                body.Parent.ReplaceChild(new W.Body(undoStack.Pop()), body);
-                undone = true;
-            }
-            if (undone)
-                EndChange();
-            return undone;
+            if (undoStack.Count == 0)
+                return false;
+            var body = Body;
+            body.Parent.ReplaceChild(new W.Body(undoStack.Pop()), body);
+            EndChange();
+            return true;
         }
 
-        /// <summary>Fires DocumentBeforeSave, then writes the document to its file.</summary>
         public void Save()
         {
             if (!application.BeforeSave(this))
@@ -176,18 +158,15 @@ namespace Microsoft.Office.Interop.Word
             Saved = true;
         }
 
-        public void Close(object SaveChanges = null, object OriginalFormat = null, object RouteDocument = null)
+        public void Close()
         {
             if (closed)
                 return;
-            if (SaveChanges is WdSaveOptions option && option == WdSaveOptions.wdSaveChanges || SaveChanges is bool save && save)
-                Save();
             closed = true;
             package.Dispose();
             application.Closed(this);
         }
 
-        /// <summary>Fires ContentControlOnEnter and the extended controls' Entering.</summary>
         internal void RaiseEnter(ContentControl control)
         {
             Application.Raise(() => ContentControlOnEnter?.Invoke(control));
@@ -195,13 +174,12 @@ namespace Microsoft.Office.Interop.Word
                 Application.Raise(extended.OnEntering);
         }
 
-        /// <summary>Fires ContentControlOnExit and the extended controls' Exiting and Validated; false when cancelled.</summary>
         internal bool RaiseExit(ContentControl control)
         {
             bool cancel = false;
             Application.Raise(() => ContentControlOnExit?.Invoke(control, ref cancel));
             foreach (var extended in control.Extended.ToList())
-                Application.Raise(() => cancel |= !extended.OnExiting());
+                Application.Raise(extended.OnExiting);
             return !cancel;
         }
 
@@ -541,7 +519,7 @@ namespace Microsoft.Office.Interop.Word
 
         public Selection Selection { get; }
 
-        public void ScrollIntoView(object obj, object Start = null)
+        public void ScrollIntoView(object obj)
         {
             if (obj is Range range)
                 document.ScrollIntoView(range);
@@ -550,16 +528,12 @@ namespace Microsoft.Office.Interop.Word
 
     public class Bookmarks : IEnumerable
     {
-        private readonly Document document;
         private readonly List<Bookmark> items;
 
-        internal Bookmarks(Document document, List<Bookmark> items)
+        internal Bookmarks(List<Bookmark> items)
         {
-            this.document = document;
             this.items = items;
         }
-
-        public int Count => items.Count;
 
         public Bookmark this[object Index] => Index is int i ? items[i - 1] : items.FirstOrDefault(b => string.Equals(b.Name, (string)Index, StringComparison.OrdinalIgnoreCase)) ?? throw new ArgumentException("The requested member of the collection does not exist.");
 
@@ -616,8 +590,6 @@ namespace Microsoft.Office.Interop.Word
             this.items = items;
         }
 
-        public int Count => items.Count;
-
         public Revision this[int Index] => items[Index - 1];
 
         public IEnumerator GetEnumerator() => items.GetEnumerator();
@@ -634,8 +606,6 @@ namespace Microsoft.Office.Interop.Word
 
         public string Author { get; }
 
-        public WdRevisionType Type => WdRevisionType.wdRevisionInsert;
-
         public Range Range { get; }
     }
 
@@ -647,8 +617,6 @@ namespace Microsoft.Office.Interop.Word
         {
             this.items = items;
         }
-
-        public int Count => items.Count;
 
         public IEnumerator GetEnumerator() => items.GetEnumerator();
     }

@@ -22,8 +22,6 @@ namespace Microsoft.Office.Interop.Word
 
         public int End { get; set; }
 
-        public Document Document => document;
-
         public string Text
         {
             get => document.GetText(Start, End);
@@ -51,12 +49,6 @@ namespace Microsoft.Office.Interop.Word
             set => Font.Italic = value;
         }
 
-        public int Bold
-        {
-            get => Font.Bold;
-            set => Font.Bold = value;
-        }
-
         public ParagraphFormat ParagraphFormat => document.ParagraphFormatOf(Start, End);
 
         public bool InRange(Range Range)
@@ -69,7 +61,6 @@ namespace Microsoft.Office.Interop.Word
             document.ActiveWindow.Selection.SetRange(Start, End);
         }
 
-        /// <summary>Adds the text at the end of the range, which then includes it.</summary>
         public void InsertAfter(string Text)
         {
             End = document.ReplaceText(End, End, Text);
@@ -98,17 +89,6 @@ namespace Microsoft.Office.Interop.Word
 
         public Range Range => new Range(document, Start, End);
 
-        public string Text
-        {
-            get => Range.Text;
-            set
-            {
-                var range = Range;
-                range.Text = value;
-                SetRange(range.Start, range.End);
-            }
-        }
-
         public Font Font => Range.Font;
 
         public ParagraphFormat ParagraphFormat => Range.ParagraphFormat;
@@ -128,8 +108,6 @@ namespace Microsoft.Office.Interop.Word
 
         public float Size { get; set; } = 11;
 
-        public int Bold { get; set; }
-
         public int Italic { get; set; }
 
         public int StrikeThrough { get; set; }
@@ -145,13 +123,10 @@ namespace Microsoft.Office.Interop.Word
 
         public float LeftIndent { get; set; }
 
-        public float RightIndent { get; set; }
-
         public float FirstLineIndent { get; set; }
 
         public float LineSpacing { get; set; } = 12;
 
-        /// <summary>Indents (or with a negative count outdents) the paragraphs by a number of characters.</summary>
         public void IndentCharWidth(short Count)
         {
             LeftIndent = Math.Max(0, LeftIndent + Count * CharacterWidth);

@@ -32,20 +32,6 @@ namespace Microsoft.Office.Interop.Word
         wdAlignParagraphJustify = 3
     }
 
-    public enum WdRevisionType
-    {
-        wdNoRevision = 0,
-        wdRevisionInsert = 1,
-        wdRevisionDelete = 2
-    }
-
-    public enum WdSaveOptions
-    {
-        wdPromptToSaveChanges = -2,
-        wdSaveChanges = -1,
-        wdDoNotSaveChanges = 0
-    }
-
     public delegate void ApplicationEvents4_DocumentChangeEventHandler();
 
     public delegate void ApplicationEvents4_DocumentOpenEventHandler(Document Doc);
@@ -65,15 +51,8 @@ namespace Microsoft.Office.Interop.Word
         event ApplicationEvents4_DocumentBeforeSaveEventHandler DocumentBeforeSave;
     }
 
-    public interface DocumentEvents2_Event
-    {
-        event DocumentEvents2_ContentControlOnEnterEventHandler ContentControlOnEnter;
-
-        event DocumentEvents2_ContentControlOnExitEventHandler ContentControlOnExit;
-    }
-
     public interface _Document
     {
-        void Close(object SaveChanges = null, object OriginalFormat = null, object RouteDocument = null);
+        void Close();
     }
 }
