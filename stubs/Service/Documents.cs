@@ -184,7 +184,6 @@ namespace ContractService
             }
         }
 
-        // Opens a copy of content for editing and returns the edited bytes.
         public static byte[] Edit(byte[] content, Action<WordprocessingDocument> edit)
         {
             using (var stream = new MemoryStream())

@@ -208,10 +208,9 @@ namespace ContractService
                 html = "<p>No help text is available for <b>" + WebUtility.HtmlEncode(code) + "</b>.</p>";
             }
 
-            return new { HelpHtml = html, HelpText = WebUtility.HtmlDecode(Regex.Replace(html, "<[^>]+>", " ")).Trim() };
+            return new { HelpHtml = html };
         }
 
-        // The contract behind a document identifier, when it is one of the user's company.
         private static Contract CompanyContract(User user, string identifier)
         {
             var contract = data.FindContract(identifier);
@@ -248,9 +247,8 @@ namespace ContractService
                 AllowAuthorChange = access && template.AllowAuthorChange,
                 AllowCompare = access && template.AllowCompare,
                 AllowRiderClauseInsertion = access && template.AllowRiderClauseInsertion,
-                AccessAllowed = access,
                 DocumentChangeTriggerList = access ? template.Fields.Where(f => f.Trigger).Select(f => f.Name).ToList() : new List<string>(),
-                ContentControlGroups = template.ContentControlGroups.Where(g => access).Select(g => new { g.Id, TemplateVersionId = template.Id, FirstContentControlIdentifier = g.First, SecondContentControlIdenfitier = g.Second })
+                ContentControlGroups = template.ContentControlGroups.Where(g => access).Select(g => new { g.Id, FirstContentControlIdentifier = g.First, SecondContentControlIdenfitier = g.Second })
             };
         }
 
@@ -264,7 +262,7 @@ namespace ContractService
             var group = data.SecurityGroups.FirstOrDefault(g => g.Id == groupId && g.CompanyId == c.User.CompanyId);
             if (group == null || !data.IsMember(c.User, group.Id))
             {
-                return Fail("You may not create contracts in this contract security group", new { ErrorIsSecurityError = true });
+                return Fail("You may not create contracts in this contract security group");
             }
 
             long templateId = (long)c.Body["TemplateImageId"];
@@ -280,17 +278,12 @@ namespace ContractService
                 TemplateId = template.Id,
                 SecurityGroupId = group.Id,
                 CompanyId = c.User.CompanyId,
-                CreatedBy = c.User.PrincipalName,
                 AssignedTo = c.User.PrincipalName
             };
             data.Contracts.Add(contract);
 
             return Answer("Contract " + contract.Identifier + " created from " + template.Name + " in " + group.Name, new
             {
-                EntityId = data.Contracts.Count,
-                ErrorIsSecurityError = false,
-                TemplateRequestId = data.Contracts.Count,
-                FileName = template.Name + ".docx",
                 FileData = Documents.BuildContract(template, contract.Identifier, null, data.Minidatabase)
             });
         }
@@ -348,7 +341,7 @@ namespace ContractService
             byte[] content = Bytes(file["FileContent"]);
             string trigger = (string)c.Body["SourceIdentifier"];
             string value = ((string)c.Body["SourceValue"] ?? "").Trim();
-            var unchanged = new { ResultFile = new { FileName = (string)file["FileName"], FileContent = content }, BookmarkName = (string)null };
+            var unchanged = new { ResultFile = new { FileContent = content }, BookmarkName = (string)null };
 
             var contract = Documents.IsDocx(content) ? CompanyContract(c.User, Documents.ReadIdentifier(content)) : null;
             if (contract == null)
@@ -373,7 +366,7 @@ namespace ContractService
             contract.Values[trigger] = value;
             return Answer(replacement.Bookmark + " replaced for " + trigger + " = " + value, new
             {
-                ResultFile = new { FileName = (string)file["FileName"], FileContent = result },
+                ResultFile = new { FileContent = result },
                 BookmarkName = replacement.Bookmark
             });
         }
@@ -428,7 +421,7 @@ namespace ContractService
                 lines.AddRange(only2.Select(p => "+ " + p));
             }
 
-            return Answer((only1.Count + only2.Count) + " paragraphs differ", new { ResultDocument = new { FileName = "Comparison.pdf", FileContent = Documents.Pdf(lines) } });
+            return Answer((only1.Count + only2.Count) + " paragraphs differ", new { ResultDocument = new { FileContent = Documents.Pdf(lines) } });
         }
 
         // The paragraphs of first that second lacks, each occurrence counted once.
@@ -458,9 +451,7 @@ namespace ContractService
             {
                 Identifier = Guid.NewGuid().ToString(),
                 Owner = c.User.PrincipalName,
-                FileName = (string)c.Body["FileName"],
                 DocumentKey = contract.Identifier,
-                Content = content,
                 Bookmarks = Documents.Bookmarks(content),
                 PrintTypes = printTypes.Select(p => p.Type).ToList()
             };
@@ -536,7 +527,7 @@ namespace ContractService
             data.PrintRequests.Add(record);
 
             return Answer(string.Format("Print request {0} for \"{1}\" ({2}{3}{4}) was submitted; the PDF will be sent to {5}", number, request["DocumentTitle"], printType.Name,
-                printType.Cost > 0 ? ", EUR " + printType.Cost : "", reduced.Count > 0 ? ", without " + string.Join(", ", reduced) : "", request["Recipients"]), new { EntityId = data.PrintRequests.Count });
+                printType.Cost > 0 ? ", EUR " + printType.Cost : "", reduced.Count > 0 ? ", without " + string.Join(", ", reduced) : "", request["Recipients"]));
         }
 
         private sealed class Route

@@ -51,8 +51,6 @@ namespace ContractService
 
         public long NextFolderId() => Folders.Select(f => f.Id).DefaultIfEmpty().Max() + 1;
 
-        public long NextPermissionId() => Folders.SelectMany(f => f.Permissions).Select(p => p.Id).DefaultIfEmpty().Max() + 1;
-
         public User FindUser(string principalName) => Users.FirstOrDefault(u => string.Equals(u.PrincipalName, principalName, StringComparison.OrdinalIgnoreCase));
 
         public Company CompanyOf(User user) => Companies.Single(c => c.Id == user.CompanyId);
@@ -231,12 +229,9 @@ namespace ContractService
 
     internal class Permission
     {
-        public long Id { get; set; }
         public long? ContractSecurityGroupId { get; set; }
         public long? CompanyProfileId { get; set; }
         public long? UserId { get; set; }
-        public DateTime Created { get; set; }
-        public string Creator { get; set; }
     }
 
     internal class Contract
@@ -245,7 +240,6 @@ namespace ContractService
         public long TemplateId { get; set; }
         public long SecurityGroupId { get; set; }
         public long CompanyId { get; set; }
-        public string CreatedBy { get; set; }
         public string AssignedTo { get; set; }
         public Dictionary<string, string> Values { get; set; } = new Dictionary<string, string>();
     }
@@ -282,9 +276,7 @@ namespace ContractService
     {
         public string Identifier { get; set; }
         public string Owner { get; set; }
-        public string FileName { get; set; }
         public string DocumentKey { get; set; }
-        public byte[] Content { get; set; }
         public List<string> Bookmarks { get; set; }
         public List<int> PrintTypes { get; set; }
     }

@@ -14,22 +14,14 @@ namespace ContractService
             folder.Id,
             folder.Name,
             folder.ParentFolderId,
-            ParentFolderName = data.Folders.FirstOrDefault(f => f.Id == folder.ParentFolderId)?.Name ?? "",
             folder.IsPublic,
             folder.IsSystem,
             HasFiles = data.Files.Any(f => f.FolderId == folder.Id),
             Permissions = folder.Permissions.Select(p => new
             {
-                p.Id,
-                CustomerStorageFolderId = folder.Id,
                 p.ContractSecurityGroupId,
-                ContractSecurityGroupName = data.SecurityGroups.FirstOrDefault(g => g.Id == p.ContractSecurityGroupId)?.Name,
                 p.CompanyProfileId,
-                CompanyProfileName = data.Companies.FirstOrDefault(x => x.Id == p.CompanyProfileId)?.Name,
-                p.UserId,
-                UserPrincipalName = data.Users.FirstOrDefault(u => u.Id == p.UserId)?.PrincipalName,
-                p.Created,
-                p.Creator
+                p.UserId
             })
         };
 
@@ -40,21 +32,18 @@ namespace ContractService
             {
                 v.Id,
                 FileId = file.Id,
-                v.CreatedBy,
                 v.CreatedWhen,
                 v.Version,
                 v.UpdatedBy,
                 v.UpdatedWhen,
                 v.UpdatedFromDevice,
                 v.LockedWhen,
-                v.LockedBy,
                 v.Comment,
                 v.StorageTrackingIdentifier
             }),
             file.Id,
             file.TemplateName,
             file.StorageName,
-            CurrentVersion = file.Versions.Max(v => v.Version),
             file.FolderId,
             FolderName = data.Folders.Single(f => f.Id == file.FolderId).Name,
             ContractSecurityGroupId = file.SecurityGroupId,
@@ -150,12 +139,9 @@ namespace ContractService
             return version;
         }
 
-        private static object Saved(StoredFile file, StoredVersion version, string message) => Answer(message, new
+        private static object Saved(StoredVersion version, string message) => Answer(message, new
         {
-            EntityId = version.Id,
-            FileId = file.Id,
             VersionId = version.Id,
-            version.Version,
             version.StorageTrackingIdentifier
         });
 
@@ -191,7 +177,7 @@ namespace ContractService
                     version.Comment = (string)request["Comment"];
                 }
 
-                return Saved(found.Item1, version, "Version " + version.Version + " of " + found.Item1.StorageName + " overwritten" + ((bool?)request["IsTrackedSave"] == true ? " by a tracked save" : ""));
+                return Saved(version, "Version " + version.Version + " of " + found.Item1.StorageName + " overwritten" + ((bool?)request["IsTrackedSave"] == true ? " by a tracked save" : ""));
             }
 
             string key = Documents.ReadIdentifier(content);
@@ -204,7 +190,7 @@ namespace ContractService
                 }
 
                 var version = NewVersion(stored, c.User, request);
-                return Saved(stored, version, "Your version " + version.Version + " of " + stored.StorageName + " stored");
+                return Saved(version, "Your version " + version.Version + " of " + stored.StorageName + " stored");
             }
 
             string name = ((string)request["StorageName"] ?? "").Trim();
@@ -230,7 +216,7 @@ namespace ContractService
                 SecurityGroupId = contract?.SecurityGroupId ?? 0
             };
             data.Files.Add(file);
-            return Saved(file, NewVersion(file, c.User, request), name + " stored in " + folder.Name);
+            return Saved(NewVersion(file, c.User, request), name + " stored in " + folder.Name);
         }
 
         private static object DeleteVersion(Call c)
@@ -300,7 +286,6 @@ namespace ContractService
                     TemplateId = source.TemplateId,
                     SecurityGroupId = groupId,
                     CompanyId = c.User.CompanyId,
-                    CreatedBy = c.User.PrincipalName,
                     AssignedTo = c.User.PrincipalName,
                     Values = new Dictionary<string, string>(source.Values)
                 });
@@ -325,7 +310,7 @@ namespace ContractService
                     ["FileContent"] = Documents.Edit(found.Item2.Content, d => Documents.SetCustomProperty(d, Documents.IdentifierKey, key))
                 }
             });
-            return Saved(file, version, name + " created from version " + found.Item2.Version + " of " + found.Item1.StorageName);
+            return Saved(version, name + " created from version " + found.Item2.Version + " of " + found.Item1.StorageName);
         }
 
         private static object UpdateFile(Call c)
@@ -394,12 +379,9 @@ namespace ContractService
             {
                 var permission = new Permission
                 {
-                    Id = data.NextPermissionId() + permissions.Count,
                     ContractSecurityGroupId = (long?)p["ContractSecurityGroupId"],
                     CompanyProfileId = (long?)p["CompanyProfileId"],
-                    UserId = (long?)p["UserId"],
-                    Created = DateTime.UtcNow,
-                    Creator = c.User.PrincipalName
+                    UserId = (long?)p["UserId"]
                 };
                 bool valid = data.SecurityGroups.Any(g => g.Id == permission.ContractSecurityGroupId && g.CompanyId == c.User.CompanyId)
                     || permission.CompanyProfileId == c.User.CompanyId

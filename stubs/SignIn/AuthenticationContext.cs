@@ -12,9 +12,7 @@ namespace Microsoft.IdentityModel.Clients.ActiveDirectory
     {
         Auto,
         Always,
-        Never,
-        RefreshSession,
-        SelectAccount
+        Never
     }
 
     public interface IPlatformParameters
@@ -25,10 +23,7 @@ namespace Microsoft.IdentityModel.Clients.ActiveDirectory
     {
         public PlatformParameters(PromptBehavior promptBehavior)
         {
-            PromptBehavior = promptBehavior;
         }
-
-        public PromptBehavior PromptBehavior { get; private set; }
     }
 
     public sealed class AuthenticationResult
