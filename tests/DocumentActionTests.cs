@@ -27,7 +27,7 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Tests
         /// <summary>Notes a message box's caption and text (Mono draws the text, no label holds it), then closes it.</summary>
         private static Action<Form> Note(List<string> said) => box =>
         {
-            said.Add(box.Text + ": " + box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(box));
+            said.Add(box.Text + ": " + WordSession.MessageText(box));
             box.Close();
         };
 

@@ -75,7 +75,7 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Tests
         /// <summary>Notes a message box's text (Mono draws it, it is no label), then answers it with a button.</summary>
         private static Action<Form> Note(List<string> said, string button = "OK") => box =>
         {
-            said.Add((string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(box));
+            said.Add(WordSession.MessageText(box));
             WordSession.Press(button)(box);
         };
 

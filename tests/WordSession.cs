@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
@@ -155,6 +156,9 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Tests
             Run(() => Window.ClickRibbonButton("SignOut"));
             Run(() => Window.ClickRibbonButton("SignIn"), SignIn(account));
         }
+
+        /// <summary>A message box's text: Mono draws it, so no label holds it.</summary>
+        public static string MessageText(Form box) => (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(box);
 
         /// <summary>Clicks the dialog's button with this text.</summary>
         public static Action<Form> Press(string buttonText) => form => AllControls(form).OfType<Button>().First(b => b.Text.Replace("&", "") == buttonText).PerformClick();
