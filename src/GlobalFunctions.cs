@@ -302,18 +302,14 @@ namespace ZALBEFEN.Addins.WindowsWordAddin
         }
 
         /// <summary>
-        /// True when the active document carries a document identifier; otherwise false, with a
-        /// message when showMessage is set.
+        /// True when the active document carries a document identifier and the service confirms
+        /// that the signed-in user may work on that contract.
         /// </summary>
         public static bool VerifyDocumentContext(bool showMessage)
         {
-            if (!string.IsNullOrEmpty(GetDocumentIdentifier()))
-                return true;
+            var documentKey = GetDocumentIdentifier();
 
-            if (showMessage)
-                MessageBox.Show("The current document is not a SmartCon document", "SmartCon", MessageBoxButtons.OK, MessageBoxIcon.Information);
-
-            return false;
+            return !string.IsNullOrEmpty(documentKey) && GatewayFunctions.ConfirmDocumentOwnership(documentKey).Result;
         }
 
         public static void ClearActiveDocumentReverseChangeBookmarks()

@@ -132,8 +132,12 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Tests
         [Fact]
         public void IdentifiesTheCurrentDocumentAndShowsTheDashboardForAContractWithoutContentControls()
         {
-            session.OpenSample();
+            var sample = session.OpenSample();
             Assert.Equal("Current document is a valid SmartCon document", IdentifyCurrent());
+
+            // An identifier the service doesn't know is refused by the service
+            session.Ui(() => ((Office.DocumentProperties)(object)sample.CustomDocumentProperties).Cast<Office.DocumentProperty>().Single(p => p.Name == "SmartContractIdentifier").Value = Guid.NewGuid().ToString());
+            Assert.Equal("Current document is not a valid SmartCon document", IdentifyCurrent());
 
             var blank = session.Ui(() => session.Application.Documents.Add());
             try {

@@ -35,6 +35,7 @@ namespace ContractService
             Post("dynamiccontent/getTrainingLinks", c => Links(c, t => t.TrainingLinks));
             Get("csg/me", SecurityGroups);
             Post("csg/documentState", DocumentState);
+            Post("csg/confirmDocumentPermissions", c => MayWorkOn(c.User, data.FindContract((string)c.Body["DocumentKey"])));
             Get("bimcotemplate", TemplateTypes);
             Post("bimcotemplate/createDocumentFromTemplate", CreateContract);
             Get("bimcotemplate/{id}/document/track", TrackDownload);
@@ -229,6 +230,10 @@ namespace ContractService
             .Where(g => g.CompanyId == c.User.CompanyId && (data.IsMember(c.User, g.Id) || data.IsGuest(c.User, g.Id)))
             .Select(g => new { g.Id, g.Name, Guest = !data.IsMember(c.User, g.Id) }).ToList();
 
+        // A contract a user may work on: one of the user's company, in a security group the user is a member or guest of.
+        private static bool MayWorkOn(User user, Contract contract) =>
+            contract != null && contract.CompanyId == user.CompanyId && (data.IsMember(user, contract.SecurityGroupId) || data.IsGuest(user, contract.SecurityGroupId));
+
         private static object DocumentState(Call c)
         {
             var contract = data.FindContract((string)c.Body["Identifier"]);
@@ -238,7 +243,7 @@ namespace ContractService
             }
 
             var template = TemplateOf(contract);
-            bool access = contract.CompanyId == c.User.CompanyId && (data.IsMember(c.User, contract.SecurityGroupId) || data.IsGuest(c.User, contract.SecurityGroupId));
+            bool access = MayWorkOn(c.User, contract);
             return new
             {
                 AllowPrintFinal = access && template.AllowPrintFinal,
