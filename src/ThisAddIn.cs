@@ -60,7 +60,7 @@ namespace ZALBEFEN.Addins.WindowsWordAddin
             try {
                 IsMuted = ClientState.Muted;
 
-                if (ClientState.ShowOnStartup || EnvironmentIsSaas) {
+                if ((ClientState.ShowOnStartup || EnvironmentIsSaas) && smartConPane == null) {
                     smartConPane = new SmartconPane ();
                     myCustomTaskPane = this.CustomTaskPanes.Add (smartConPane, "SmartCon");
                     this.myCustomTaskPane.Width = 500;
@@ -77,9 +77,8 @@ namespace ZALBEFEN.Addins.WindowsWordAddin
                     return;
                 }
 
-                GlobalFunctions.WriteApplicationLog ("SmartCon Addin startup: Application state read");
-
                 // Define intervals
+                this.ContextRefreshTimer?.Stop ();
                 this.ContextRefreshTimer = new System.Windows.Forms.Timer ();
                 this.ContextRefreshTimer.Interval = (this.CurrentApplicationState.ApplicationStateRefreshInMinutes * 60) * 1000;
                 this.ContextRefreshTimer.Tick += new EventHandler (this.RefreshSecurityContextElapsed);
@@ -150,6 +149,12 @@ namespace ZALBEFEN.Addins.WindowsWordAddin
             }
         }
 
+        // A sign-in from the ribbon completes what the start-up skipped while no user was signed in
+        internal void StartupAfterSignIn ()
+        {
+            this.ThisAddIn_Startup (this, EventArgs.Empty);
+        }
+
         private void EventHandlerInitTimer_Tick (object sender, EventArgs e)
 
         {
@@ -210,11 +215,8 @@ namespace ZALBEFEN.Addins.WindowsWordAddin
             this.RefreshSecurityContext ();
         }
 
-        /// <summary>
-        /// Reads the application state and the user state again (the start-up has just read them and passes initial)
-        /// and refreshes the pane that shows them when the signed-in user or the pending consents changed.
-        /// While the service can't be reached the states are kept.
-        /// </summary>
+        // Reads the application and user state again (the start-up passes initial, having just read them) and refreshes
+        // the pane when the user or the pending consents changed; while the service can't be reached the states are kept
         public void RefreshSecurityContext (bool initial = false)
         {
             try {
@@ -231,10 +233,6 @@ namespace ZALBEFEN.Addins.WindowsWordAddin
 
                     this.CurrentApplicationState = applicationState;
                     this.CurrentUserState = GatewayFunctions.GetUserState ().Result;
-
-                    if (this.ContextRefreshTimer != null && applicationState.ApplicationStateRefreshInMinutes > 0) {
-                        this.ContextRefreshTimer.Interval = (applicationState.ApplicationStateRefreshInMinutes * 60) * 1000;
-                    }
                 }
 
                 var userChanged = previousUser != this.CurrentUserState?.Identity?.PrincipalName || previousConsentCount != (this.CurrentUserState?.ConsentItems?.Count ?? 0);
@@ -336,11 +334,8 @@ namespace ZALBEFEN.Addins.WindowsWordAddin
             this.SetContentControlHandlers (Doc, true);
         }
 
-        /// <summary>
-        /// Joins (true) or removes (false) the application's document handlers and the content-control handlers
-        /// of every open document; documents opened later are joined by AppWordEvents_DocumentOpen.
-        /// A handler is removed before it is joined, so it is never joined twice.
-        /// </summary>
+        // Joins or removes the document handlers and every open document's content-control handlers; each is removed
+        // before it is joined, so it is never joined twice. Documents opened later are joined by AppWordEvents_DocumentOpen
         public void SetDocumentChangeHandler (bool join)
         {
             appWordEvents.DocumentChange -= AppWordEvents_DocumentChange;
@@ -502,10 +497,8 @@ namespace ZALBEFEN.Addins.WindowsWordAddin
             this.ReplaceTriggeredContent ();
         }
 
-        /// <summary>
-        /// Asks, then has the service replace the content for ContentControlTriggerIdentifier/Value and reopens the document.
-        /// One replacement per change: the handled value becomes the watched value, and none starts while one runs.
-        /// </summary>
+        // Asks, then has the service replace the content for the trigger and reopens the document. One replacement per
+        // change: the handled value becomes the watched value, and none starts while one runs
         private void ReplaceTriggeredContent ()
         {
             if (ContentControlReplacementModalActive)

@@ -303,6 +303,8 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Tests
 
                 Find<Button>(form, "SaveMyFileAs").PerformClick();
                 Assert.NotNull(FileRow(form, "MyFileGridView", copy));
+                System.Windows.Forms.Application.DoEvents();
+                Assert.Equal(Find<DataGridView>(form, "MyFileGridView").CurrentRow.Cells[2].Value, Find<Label>(form, "MyFileStorageName").Text);
 
                 SelectFile(form, "MyFileGridView", Sample);
                 Find<Button>(form, "OpenMyFile").PerformClick();

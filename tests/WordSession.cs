@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -15,9 +16,8 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Tests
 {
     /// <summary>
     /// One Word stand-in with the add-in loaded by the host example's AddinLoader, on a UI thread of its own, and
-    /// the service stand-in on 127.0.0.1. The add-in first starts while the service is not yet up; the session then
-    /// starts the service, signs in as alice and loads the add-in again, so that the second start-up runs signed in,
-    /// as it does after a restart.
+    /// the service stand-in on 127.0.0.1. Word starts with the sample contract open while the service is not yet up
+    /// and nobody is signed in; the session then starts the service and signs in as alice on the ribbon, as a user does.
     /// </summary>
     public sealed class WordSession : IDisposable
     {
@@ -37,32 +37,21 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Tests
             var ready = new ManualResetEventSlim();
             uiThread = new Thread(() =>
             {
-                FirstApplication = new Word.Application();
-                FirstApplication.Window.Show();
-                WordHost.AddinLoader.Load(FirstApplication);
+                Application = new Word.Application();
+                Application.Documents.Open(CopySample());
+                WordHost.AddinLoader.Load(Application);
+                Application.Window.Show();
                 ready.Set();
                 System.Windows.Forms.Application.Run();
             });
             uiThread.SetApartmentState(ApartmentState.STA);
             uiThread.Start();
             ready.Wait();
-            Window = FirstApplication.Window;
+            Window = Application.Window;
             OfflineStartLog = Log;
             StartService();
 
             Run(() => Window.ClickRibbonButton("SignIn"), SignIn(Alice));
-            Application = Ui(() =>
-            {
-                var application = new Word.Application();
-                application.Documents.Open(CopySample());
-                application.Window.Show();
-                WordHost.AddinLoader.Load(application);
-                return application;
-            });
-            Window = Application.Window;
-            // Mono's engine-less WebBrowser throws when a dialog of another thread (the sign-in prompt) disables
-            // its form, so the first window's dashboard goes with it
-            Ui(() => FirstApplication.Window.Close());
             Pump(5500);
         }
 
@@ -70,9 +59,7 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Tests
 
         public string WorkFolder { get; }
 
-        public Word.Application FirstApplication { get; private set; }
-
-        public Word.Application Application { get; }
+        public Word.Application Application { get; private set; }
 
         public Word.ApplicationWindow Window { get; }
 
@@ -128,6 +115,8 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Tests
                 var answer = texts.Count < answers.Length ? answers[texts.Count] : null;
                 dialog.Invoke((Action)(() =>
                 {
+                    // Mono may show a dialog before its Load has run
+                    System.Windows.Forms.Application.DoEvents();
                     texts.Add(dialog.Text + ": " + string.Join(" ", AllControls(dialog).OfType<Label>().Select(l => l.Text)));
                     if (answer != null)
                         answer(dialog);
@@ -211,7 +200,7 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Tests
             var watch = Stopwatch.StartNew();
             while (true) {
                 try {
-                    new WebClient().DownloadString("http://127.0.0.1:5081/api/addin/applicationstate");
+                    new WebClient().DownloadString(ConfigurationManager.AppSettings["Service.BaseAddress"] + "addin/applicationstate");
                     return;
                 } catch (WebException) when (watch.Elapsed < TimeSpan.FromSeconds(30)) {
                     Thread.Sleep(200);

@@ -740,9 +740,12 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Forms
         {
             var fileId = Convert.ToInt64(MyFileGridView.Rows[e.RowIndex].Cells[0].Value);
 
-            // Mono raises RowEnter before a new row's cells are filled.
+            // Mono raises RowEnter before a new row's cells are filled: the row is entered again once they are.
             if (fileId == 0)
+            {
+                BeginInvoke(new Action(() => MyFileGridView_RowEnter(sender, e)));
                 return;
+            }
 
             MySelectedFileContainer.Visible = true;
 

@@ -52,7 +52,7 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Ribbons.Default
             if (!response.Success)
                 return;
 
-            Globals.ThisAddIn.CurrentUserState = GatewayFunctions.GetUserState().Result;
+            Globals.ThisAddIn.StartupAfterSignIn();
             GlobalFunctions.EnforceSmartconTaskPane();
         }
 

@@ -70,47 +70,12 @@ namespace Microsoft.Office.Core
 
         public dynamic Value
         {
-            get
-            {
-                var child = element.FirstChild;
-                switch (child)
-                {
-                    case null:
-                        return null;
-                    case VT.VTInt32 i:
-                        return int.Parse(i.Text);
-                    case VT.VTBool b:
-                        return b.Text == "true" || b.Text == "1";
-                    case VT.VTFileTime f:
-                        return DateTime.Parse(f.Text, null, System.Globalization.DateTimeStyles.RoundtripKind);
-                    case VT.VTDouble d:
-                        return double.Parse(d.Text, System.Globalization.CultureInfo.InvariantCulture);
-                    default:
-                        return child.InnerText;
-                }
-            }
+            get => element.FirstChild?.InnerText;
             set
             {
                 element.RemoveAllChildren();
                 object v = value;
-                switch (v)
-                {
-                    case int i:
-                        element.Append(new VT.VTInt32(i.ToString()));
-                        break;
-                    case bool b:
-                        element.Append(new VT.VTBool(b ? "true" : "false"));
-                        break;
-                    case DateTime t:
-                        element.Append(new VT.VTFileTime(t.ToUniversalTime().ToString("yyyy-MM-ddTHH:mm:ssZ")));
-                        break;
-                    case double d:
-                        element.Append(new VT.VTDouble(d.ToString(System.Globalization.CultureInfo.InvariantCulture)));
-                        break;
-                    default:
-                        element.Append(new VT.VTLPWSTR(v == null ? "" : v.ToString()));
-                        break;
-                }
+                element.Append(new VT.VTLPWSTR(v == null ? "" : v.ToString()));
             }
         }
     }

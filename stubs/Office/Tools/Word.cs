@@ -73,7 +73,7 @@ namespace Microsoft.Office.Tools.Word
 
         public event EventHandler Validated;
 
-        public WordInterop.ContentControl InnerObject { get; }
+        internal WordInterop.ContentControl InnerObject { get; }
 
         public string Name { get; }
 

@@ -57,7 +57,7 @@ namespace Microsoft.Office.Interop.Word
         public ApplicationWindow Window => window ?? (window = new ApplicationWindow(this));
 
         /// <summary>Every task pane of every add-in, visible or not.</summary>
-        public IEnumerable<CustomTaskPane> TaskPanes => TaskPaneCollections.SelectMany(c => c).ToList();
+        internal IEnumerable<CustomTaskPane> TaskPanes => TaskPaneCollections.SelectMany(c => c).ToList();
 
         internal List<CustomTaskPaneCollection> TaskPaneCollections { get; } = new List<CustomTaskPaneCollection>();
 
@@ -188,7 +188,7 @@ namespace Microsoft.Office.Interop.Word
     {
         private int level;
 
-        public bool IsRecordingCustomRecord => level > 0;
+        internal bool IsRecordingCustomRecord => level > 0;
 
         /// <summary>Changes a document takes while a custom record is open are undone together.</summary>
         internal int Generation { get; private set; }

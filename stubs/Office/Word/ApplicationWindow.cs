@@ -154,7 +154,7 @@ namespace Microsoft.Office.Interop.Word
             return application.TaskPanes.FirstOrDefault(p => p.Title == title);
         }
 
-        public void RefreshView()
+        internal void RefreshView()
         {
             refreshPending = false;
             updating = true;

@@ -91,29 +91,11 @@ namespace Microsoft.Office.Interop.Word
                 OpenXmlElement element = null;
                 switch (value)
                 {
-                    case WdContentControlType.wdContentControlText:
-                        element = new W.SdtContentText();
-                        break;
                     case WdContentControlType.wdContentControlComboBox:
                         element = new W.SdtContentComboBox(items);
                         break;
                     case WdContentControlType.wdContentControlDropdownList:
                         element = new W.SdtContentDropDownList(items);
-                        break;
-                    case WdContentControlType.wdContentControlDate:
-                        element = new W.SdtContentDate();
-                        break;
-                    case WdContentControlType.wdContentControlPicture:
-                        element = new W.SdtContentPicture();
-                        break;
-                    case WdContentControlType.wdContentControlGroup:
-                        element = new W.SdtContentGroup();
-                        break;
-                    case WdContentControlType.wdContentControlBuildingBlockGallery:
-                        element = new W.SdtContentDocPartList();
-                        break;
-                    case WdContentControlType.wdContentControlCheckBox:
-                        element = new W14.SdtContentCheckBox();
                         break;
                 }
                 if (element != null)
@@ -155,7 +137,7 @@ namespace Microsoft.Office.Interop.Word
             set => SetLock(LockContentControl, value);
         }
 
-        public bool LockContentControl
+        internal bool LockContentControl
         {
             get
             {
