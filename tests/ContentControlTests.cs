@@ -1,6 +1,6 @@
 using System;
 using System.Linq;
-using System.Threading;
+using System.Windows.Forms;
 using Xunit;
 using Word = Microsoft.Office.Interop.Word;
 
@@ -23,11 +23,7 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Tests
         private void LeaveAndWait()
         {
             session.Window.ExitContentControl();
-            var until = DateTime.Now.AddMilliseconds(800);
-            while (DateTime.Now < until) {
-                System.Windows.Forms.Application.DoEvents();
-                Thread.Sleep(20);
-            }
+            WordSession.DoEvents(800);
         }
 
         [Fact]
@@ -68,6 +64,26 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Tests
                 Assert.Contains("Strait of Gibraltar", reopened.Bookmarks["Clause_TradingLimits"].Range.Text);
                 Assert.Contains("Strait of Gibraltar", session.Application.Selection.Range.Text);
             });
+        }
+
+        [Fact]
+        public void LeavingATriggerByClickingIntoAnotherFieldReplacesTheClauseAndWordGoesOn()
+        {
+            var document = session.OpenSample();
+            session.Pump(300);
+            var fields = session.Ui(() => new[] { "TradingArea", "HireRate" }.Select(n => WordSession.Find<Control>(session.Window, "ContentControl" + Named(document, n).ID)).ToArray());
+            session.Run(() =>
+            {
+                fields[0].Focus();
+                WordSession.DoEvents(200);
+                Named(document, "TradingArea").DropdownListEntries.Cast<Word.ContentControlListEntry>().First(e => e.Text == "Europe only").Select();
+            });
+
+            var dialogs = session.Click(fields[1], WordSession.Press("Yes"));
+
+            Assert.Single(dialogs);
+            Assert.False(session.Ui(() => session.Window.IsDisposed));
+            Assert.Contains("Strait of Gibraltar", session.Ui(() => WordSession.AllControls(session.Window).OfType<RichTextBox>().First().Text));
         }
 
         [Fact]

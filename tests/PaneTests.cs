@@ -102,6 +102,9 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Tests
                 Assert.False(session.Ui(() => ActionList.Visible));
                 Assert.Equal("Data processing agreement 2024", session.Ui(() => Find<LinkLabel>(link, "ConsentExternalLink").Text));
 
+                // Mono can't start a browser for the link: Word reports the add-in's exception and goes on
+                Assert.StartsWith("Microsoft Word: An add-in failed", Assert.Single(session.Click(session.Ui(() => Find<LinkLabel>(link, "ConsentExternalLink")))));
+
                 session.Run(() => Find<Button>(link, "AcceptAll").PerformClick());
 
                 Assert.Empty(AddIn.CurrentUserState.ConsentItems);
@@ -121,7 +124,10 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Tests
             Assert.Equal(new[] { "Trading limits", "Hire payment", "Time charter guide" }, session.Ui(() => rows.Select(r => Find<Label>(r, "LinkTitle").Text).ToArray()));
             Assert.Equal(new[] { true, true, false }, session.Ui(() => rows.Select(r => Find<LinkLabel>(r, "BookmarkLink").Visible).ToArray()));
 
-            session.Run(() => Click(Find<LinkLabel>(rows[0], "BookmarkLink")));
+            // Mono can't start a browser for the link: Word reports the add-in's exception and goes on
+            Assert.StartsWith("Microsoft Word: An add-in failed", Assert.Single(session.Click(session.Ui(() => Find<LinkLabel>(rows[2], "ExternalLink")))));
+
+            session.Click(session.Ui(() => Find<LinkLabel>(rows[0], "BookmarkLink")));
             var bookmark = session.Ui(() => document.Bookmarks["Clause_TradingLimits"].Range);
             Assert.Equal((bookmark.Start, bookmark.End), session.Ui(() => (session.Application.Selection.Start, session.Application.Selection.End)));
 
@@ -177,7 +183,7 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Tests
             var image = session.Ui(() => Find<PictureBox>(AllControls(author).OfType<HelpTag>().First(), "HelpProviderImage"));
             Form dialog = null;
 
-            var texts = session.Run(() => Click(image), form => { dialog = form; form.Close(); });
+            var texts = session.Click(image, form => { dialog = form; form.Close(); });
 
             Assert.IsType<InformationDialogueHtml>(dialog);
             Assert.StartsWith("SmartCon help", texts.Single());
@@ -208,8 +214,5 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Tests
             AllControls(form).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
             Press("Open")(form);
         };
-
-        /// <summary>Link labels and picture boxes have no PerformClick; their click handlers hang on Click.</summary>
-        private static void Click(Control control) => typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { EventArgs.Empty });
     }
 }

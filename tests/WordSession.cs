@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Configuration;
 using System.Diagnostics;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -117,7 +118,7 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Tests
                 {
                     // Mono may show a dialog before its Load has run
                     System.Windows.Forms.Application.DoEvents();
-                    texts.Add(dialog.Text + ": " + string.Join(" ", AllControls(dialog).OfType<Label>().Select(l => l.Text)));
+                    texts.Add(dialog.Text + ": " + string.Join(" ", AllControls(dialog).OfType<Label>().Select(l => l.Text)) + MessageText(dialog));
                     if (answer != null)
                         answer(dialog);
                     else
@@ -136,6 +137,27 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Tests
                 return System.Windows.Forms.Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.Modal).ToList();
             } catch (InvalidOperationException) {
                 return new List<Form>();
+            }
+        }
+
+        /// <summary>
+        /// Clicks the middle of the control with the mouse, as a user does, and lets the UI thread handle the click for a
+        /// while; the dialogs it opens go to the answers, as with Run.
+        /// </summary>
+        public List<string> Click(Control control, params Action<Form>[] answers) => Run(() =>
+        {
+            var point = control.PointToScreen(new Point(control.Width / 2, control.Height / 2));
+            Process.Start(new ProcessStartInfo("xdotool", $"mousemove {point.X} {point.Y} click 1") { UseShellExecute = false }).WaitForExit();
+            DoEvents(800);
+        }, answers);
+
+        /// <summary>Handles the UI thread's messages for a while, from the UI thread.</summary>
+        public static void DoEvents(int milliseconds)
+        {
+            var until = DateTime.Now.AddMilliseconds(milliseconds);
+            while (DateTime.Now < until) {
+                System.Windows.Forms.Application.DoEvents();
+                Thread.Sleep(20);
             }
         }
 

@@ -39,6 +39,13 @@ namespace Microsoft.Office.Interop.Word
         {
             var bound = Type.GetType("Mono.NullBrowser.Base, Mono.WebBrowser")?.GetField("boundControls", BindingFlags.NonPublic | BindingFlags.Static);
             ((System.Collections.Hashtable)bound?.GetValue(null))?.Add(new object(), null);
+
+            // Word reports an exception that an add-in's control handler doesn't catch, and goes on.
+            System.Windows.Forms.Application.ThreadException += (s, e) =>
+            {
+                Console.Error.WriteLine("An add-in's control handler failed: " + e.Exception);
+                MessageBox.Show("An add-in failed: " + e.Exception.Message, "Microsoft Word", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            };
         }
 
         internal ApplicationWindow(Application application)
@@ -268,17 +275,26 @@ namespace Microsoft.Office.Interop.Word
             }
             field.Name = "ContentControl" + contentControl.ID;
             field.Width = 250;
-            field.Enter += (s, e) => Run(() => EnterContentControl(contentControl));
-            field.Leave += (s, e) => Run(() =>
+            field.Enter += (s, e) => Later(() =>
             {
-                if (updating || contentControl.Parent != application.ActiveDocument)
+                if (contentControl.Parent == application.ActiveDocument)
+                    EnterContentControl(contentControl);
+            });
+            field.Leave += (s, e) =>
+            {
+                if (updating)
                     return;
                 var value = field.Text.Replace(Environment.NewLine, "\r");
-                var current = contentControl.ShowingPlaceholderText ? "" : contentControl.Range.Text;
-                if (!(field is ComboBox combo && combo.DropDownStyle == ComboBoxStyle.DropDownList) && !contentControl.LockContents && value != current)
-                    contentControl.Range.Text = value;
-                ExitContentControl();
-            });
+                Later(() =>
+                {
+                    if (contentControl.Parent != application.ActiveDocument)
+                        return;
+                    var current = contentControl.ShowingPlaceholderText ? "" : contentControl.Range.Text;
+                    if (!(field is ComboBox combo && combo.DropDownStyle == ComboBoxStyle.DropDownList) && !contentControl.LockContents && value != current)
+                        contentControl.Range.Text = value;
+                    ExitContentControl();
+                });
+            };
             return field;
         }
 
@@ -342,8 +358,10 @@ namespace Microsoft.Office.Interop.Word
             }
             var map = document.Map();
             var inside = document.ScanControls().LastOrDefault(c => map.Spans.TryGetValue(c.Element, out var span) && span.Start <= start && end <= span.End && span.End > span.Start);
-            Run(() =>
+            Later(() =>
             {
+                if (document != application.ActiveDocument)
+                    return;
                 if (inside != null)
                     EnterContentControl(inside);
                 else
@@ -391,6 +409,10 @@ namespace Microsoft.Office.Interop.Word
                 Console.Error.WriteLine(error);
             }
         }
+
+        /// <summary>Runs what entering or leaving a content control starts once the input that moved the cursor is
+        /// handled: the content-control handlers may reopen the document, which replaces the fields.</summary>
+        private void Later(Action action) => BeginInvoke(new Action(() => Run(action)));
 
         private void Callback(string name, params object[] arguments)
         {
