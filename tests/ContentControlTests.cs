@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Xunit;
@@ -72,14 +73,13 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Tests
             var document = session.OpenSample();
             session.Pump(300);
             var fields = session.Ui(() => new[] { "TradingArea", "HireRate" }.Select(n => WordSession.Find<Control>(session.Window, "ContentControl" + Named(document, n).ID)).ToArray());
-            session.Run(() =>
-            {
-                fields[0].Focus();
-                WordSession.DoEvents(200);
-                Named(document, "TradingArea").DropdownListEntries.Cast<Word.ContentControlListEntry>().First(e => e.Text == "Europe only").Select();
-            });
+            var area = (ComboBox)fields[0];
+            // The drop-down arrow, then "Europe only", the second entry of the list below the field
+            session.Click(area, new Point(area.Width - 8, area.Height / 2));
+            session.Click(area, new Point(area.Width / 2, area.Height + area.ItemHeight * 3 / 2 + 1));
+            Assert.Equal("Europe only", session.Ui(() => Named(document, "TradingArea").Range.Text));
 
-            var dialogs = session.Click(fields[1], WordSession.Press("Yes"));
+            var dialogs = session.Click(fields[1], WordSession.PressWithMouse("Yes"));
 
             Assert.Single(dialogs);
             Assert.False(session.Ui(() => session.Window.IsDisposed));

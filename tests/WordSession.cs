@@ -144,12 +144,20 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Tests
         /// Clicks the middle of the control with the mouse, as a user does, and lets the UI thread handle the click for a
         /// while; the dialogs it opens go to the answers, as with Run.
         /// </summary>
-        public List<string> Click(Control control, params Action<Form>[] answers) => Run(() =>
+        public List<string> Click(Control control, params Action<Form>[] answers) => Click(control, new Point(control.Width / 2, control.Height / 2), answers);
+
+        /// <summary>Clicks with the mouse at a point given in the control's coordinates, as Click does.</summary>
+        public List<string> Click(Control control, Point at, params Action<Form>[] answers) => Run(() =>
         {
-            var point = control.PointToScreen(new Point(control.Width / 2, control.Height / 2));
-            Process.Start(new ProcessStartInfo("xdotool", $"mousemove {point.X} {point.Y} click 1") { UseShellExecute = false }).WaitForExit();
+            MouseClick(control, at);
             DoEvents(800);
         }, answers);
+
+        private static void MouseClick(Control control, Point at)
+        {
+            var point = control.PointToScreen(at);
+            Process.Start(new ProcessStartInfo("xdotool", $"mousemove {point.X} {point.Y} click 1") { UseShellExecute = false }).WaitForExit();
+        }
 
         /// <summary>Handles the UI thread's messages for a while, from the UI thread.</summary>
         public static void DoEvents(int milliseconds)
@@ -173,6 +181,13 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Tests
 
         /// <summary>Clicks the dialog's button with this text.</summary>
         public static Action<Form> Press(string buttonText) => form => AllControls(form).OfType<Button>().First(b => b.Text.Replace("&", "") == buttonText).PerformClick();
+
+        /// <summary>Clicks the dialog's button with this text with the mouse.</summary>
+        public static Action<Form> PressWithMouse(string buttonText) => form =>
+        {
+            var button = AllControls(form).OfType<Button>().First(b => b.Text.Replace("&", "") == buttonText);
+            MouseClick(button, new Point(button.Width / 2, button.Height / 2));
+        };
 
         /// <summary>Answers the sign-in prompt with an account name.</summary>
         public static Action<Form> SignIn(string account) => form =>

@@ -29,6 +29,8 @@ namespace Microsoft.Office.Interop.Word
         private Document shownDocument;
         private bool updating;
         private bool refreshPending;
+        private readonly Queue<Action> laterActions = new Queue<Action>();
+        private readonly Timer laterTimer = new Timer { Interval = 20 };
 
         /// <summary>
         /// Mono's engine-less WebBrowser forgets it was set up once any WebBrowser is disposed (its list of bound
@@ -72,6 +74,14 @@ namespace Microsoft.Office.Interop.Word
             Controls.Add(ribbonTabs);
 
             documentView.SelectionChanged += (s, e) => DocumentViewSelectionChanged();
+            laterTimer.Tick += (s, e) =>
+            {
+                if (MouseButtons != MouseButtons.None)
+                    return;
+                laterTimer.Stop();
+                while (laterActions.Count > 0)
+                    Run(laterActions.Dequeue());
+            };
             application.ContentChanged += ScheduleRefresh;
             application.TaskPanesChanged += ScheduleRefresh;
             application.ScrollRequested += (document, range) =>
@@ -410,9 +420,14 @@ namespace Microsoft.Office.Interop.Word
             }
         }
 
-        /// <summary>Runs what entering or leaving a content control starts once the input that moved the cursor is
-        /// handled: the content-control handlers may reopen the document, which replaces the fields.</summary>
-        private void Later(Action action) => BeginInvoke(new Action(() => Run(action)));
+        /// <summary>Runs what entering or leaving a content control starts once the click or key that moved the cursor
+        /// is handled and the mouse buttons are up: the content-control handlers may reopen the document, which replaces
+        /// the fields.</summary>
+        private void Later(Action action)
+        {
+            laterActions.Enqueue(action);
+            laterTimer.Start();
+        }
 
         private void Callback(string name, params object[] arguments)
         {
