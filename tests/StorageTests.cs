@@ -85,11 +85,12 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Tests
             Find<Button>(form, "PromoteVersion").PerformClick();
         };
 
-        /// <summary>Answers Mono's save dialog with a path: goes to its folder, types its name and presses Save.</summary>
+        /// <summary>Answers Mono's save dialog with a path: goes to its folder, types its name, lets it read the folder and presses Save.</summary>
         private static Action<Form> SaveAs(string path) => dialog =>
         {
             var fileDialog = dialog.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog);
             typeof(FileDialog).GetMethod("SetFileAndDirectory", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(fileDialog, new object[] { path });
+            WordSession.AwaitFolderRead(dialog);
             WordSession.Press("Save")(dialog);
         };
 

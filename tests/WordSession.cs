@@ -118,6 +118,7 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Tests
                 {
                     // Mono may show a dialog before its Load has run
                     System.Windows.Forms.Application.DoEvents();
+                    AwaitFolderRead(dialog);
                     texts.Add(dialog.Text + ": " + string.Join(" ", AllControls(dialog).OfType<Label>().Select(l => l.Text)) + MessageText(dialog));
                     if (answer != null)
                         answer(dialog);
@@ -174,6 +175,19 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Tests
         {
             Run(() => Window.ClickRibbonButton("SignOut"));
             Run(() => Window.ClickRibbonButton("SignIn"), SignIn(account));
+        }
+
+        /// <summary>
+        /// Waits until Mono's file dialog has read its folder: its reading thread calls back into the dialog and ends the
+        /// process when the dialog is already gone. Other dialogs go on at once.
+        /// </summary>
+        public static void AwaitFolderRead(Form dialog)
+        {
+            if (!(dialog.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(dialog) is FileDialog fileDialog))
+                return;
+            var folders = typeof(FileDialog).GetField("vfs", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(fileDialog);
+            ((Thread)folders.GetType().GetField("worker", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(folders))?.Join();
+            System.Windows.Forms.Application.DoEvents();
         }
 
         /// <summary>A message box's text: Mono draws it, so no label holds it.</summary>
