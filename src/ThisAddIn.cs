@@ -313,16 +313,18 @@ namespace ZALBEFEN.Addins.WindowsWordAddin
                         var tempFile = Path.GetTempFileName ();
                         ppf.Save (tempFile, false);
 
-                        var fileBytes = System.IO.File.ReadAllBytes (tempFile);
-                        var versionSaveResponse = GatewayFunctions.SaveStorageFile (new CustomerStorageFileSaveRequest { VersionId = storageFileVersion.Id, DeviceName = Environment.MachineName, File = new ClientFile { FileContent = fileBytes, FileName = Globals.ThisAddIn.Application.ActiveDocument.Name }, IsTrackedSave = true }).Result;
+                        try {
+                            var fileBytes = System.IO.File.ReadAllBytes (tempFile);
+                            var versionSaveResponse = GatewayFunctions.SaveStorageFile (new CustomerStorageFileSaveRequest { VersionId = storageFileVersion.Id, DeviceName = Environment.MachineName, File = new ClientFile { FileContent = fileBytes, FileName = wordDoc.Name }, IsTrackedSave = true }).Result;
 
-                        if (!versionSaveResponse.Success) {
-                            GlobalFunctions.SetStorageRevisionIdentifier ("");
-                            System.Windows.Forms.MessageBox.Show ("This SmartCon document is tracked, but an error occured while trying to save to the version found in SmartCon Storage. Tracking has been disabled for this version", "Unable to saved to SmartCon storage", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
-                            GlobalFunctions.WriteApplicationLog (versionSaveResponse.Message);
+                            if (!versionSaveResponse.Success) {
+                                GlobalFunctions.SetStorageRevisionIdentifier ("");
+                                System.Windows.Forms.MessageBox.Show ("This SmartCon document is tracked, but an error occured while trying to save to the version found in SmartCon Storage. Tracking has been disabled for this version", "Unable to saved to SmartCon storage", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
+                                GlobalFunctions.WriteApplicationLog (versionSaveResponse.Message);
+                            }
+                        } finally {
+                            System.IO.File.Delete (tempFile);
                         }
-
-                        System.IO.File.Delete (tempFile);
                     }
                 }
             }
@@ -435,7 +437,7 @@ namespace ZALBEFEN.Addins.WindowsWordAddin
                     var extendedDocument = Globals.Factory.GetVstoObject (doc);
                     var controlCounter = 0;
 
-                    foreach (Word.ContentControl cc in Application.ActiveDocument.ContentControls) {
+                    foreach (Word.ContentControl cc in doc.ContentControls) {
                         if (this.CurrentDocumentState.DocumentChangeTriggerList.Contains (cc.PlaceholderText.Name)) {
                             Microsoft.Office.Tools.Word.ContentControl oCC = null;
                             int currentId = controlCounter;
@@ -529,8 +531,10 @@ namespace ZALBEFEN.Addins.WindowsWordAddin
                         // Perform a save to ensure latest content in file
                         Globals.ThisAddIn.Application.ActiveDocument.Save ();
                         var fileBytes = GlobalFunctions.SaveAndReadCurrentDocument (true);
-                        if (fileBytes == null)
+                        if (fileBytes == null) {
+                            GlobalFunctions.SetBusyState (false);
                             return;
+                        }
 
                         var request = new DocumentReplaceContentRequest () {
                             SourceIdentifier = ContentControlTriggerIdentifier,
@@ -541,6 +545,13 @@ namespace ZALBEFEN.Addins.WindowsWordAddin
                         var response = GatewayFunctions.ReplaceDocumentContent (request).Result;
                         ContentControlTriggerIdentifier = "";
                         ContentControlTriggerValue = "";
+
+                        if (response?.ResultFile == null) {
+                            GlobalFunctions.SetBusyState (false);
+                            System.Windows.Forms.MessageBox.Show ("The service could not replace the content related to this content-control", "Unable to update content related to this content-control", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
+                            return;
+                        }
+
                         Globals.ThisAddIn.Application.ActiveDocument.Close ();
 
                         File.WriteAllBytes (originalFileInfo.FullName, response.ResultFile.FileContent);
@@ -566,7 +577,7 @@ namespace ZALBEFEN.Addins.WindowsWordAddin
                     var extendedDocument = Globals.Factory.GetVstoObject (doc);
                     var controlCounter = 0;
 
-                    foreach (Word.ContentControl cc in Application.ActiveDocument.ContentControls) {
+                    foreach (Word.ContentControl cc in doc.ContentControls) {
                         var thisGroup = this.CurrentDocumentState.ContentControlGroups.FirstOrDefault (x => x.FirstContentControlIdentifier == cc.PlaceholderText.Name || x.SecondContentControlIdenfitier == cc.PlaceholderText.Name);
 
                         if (thisGroup != null && !extendedDocument.Controls.Contains ("ControlGroup_" + cc.PlaceholderText.Name)) {

@@ -241,15 +241,16 @@ namespace ZALBEFEN.Addins.WindowsWordAddin
             try
             {
                 var handler = new HttpClientHandler();
-                var client = new HttpClient(handler) { Timeout = new TimeSpan(0, 0, timeoutInSeconds), BaseAddress = new Uri(apiBaseAddress) };
+                using (var client = new HttpClient(handler) { Timeout = new TimeSpan(0, 0, timeoutInSeconds), BaseAddress = new Uri(apiBaseAddress) })
+                {
+                    // With ConfigureAwait(false), the code after this await does not resume on the
+                    // captured UI context.
+                    var jsonContent = await client.GetStringAsync("addin/applicationstate").ConfigureAwait(continueOnCapturedContext: false);
 
-                // With ConfigureAwait(false), the code after this await does not resume on the
-                // captured UI context.
-                var jsonContent = await client.GetStringAsync("addin/applicationstate").ConfigureAwait(continueOnCapturedContext: false);
+                    ApplicationState resp = JsonConvert.DeserializeObject<ApplicationState>(jsonContent);
 
-                ApplicationState resp = JsonConvert.DeserializeObject<ApplicationState>(jsonContent);
-
-                return resp;
+                    return resp;
+                }
             }
             catch (Exception ex)
             {
@@ -273,11 +274,11 @@ namespace ZALBEFEN.Addins.WindowsWordAddin
                 DocumentState ds = await PostToApiClient<DocumentState, StringObject>(new StringObject { Identifier = documentKey }, "csg/documentState");
 
                 // A null result, which is also what any failed call returns, is replaced by a
-                // state that allows every action. That fallback is cached for the full five
-                // minutes like a real answer.
+                // state that allows no action. That fallback is not cached, so the next call asks
+                // the service again.
                 if (ds == null)
                 {
-                    ds = new DocumentState { AllowAuthorChange = true, AllowCompare = true, AllowPrintFinal = true, AllowPrintWorkingCopy = true, AllowReverseChanges = true, AllowRiderClauseInsertion = true };
+                    return new DocumentState();
                 }
 
                 // MemoryCache.Add keeps an existing entry. If two callers miss at once, both post,
@@ -384,11 +385,9 @@ namespace ZALBEFEN.Addins.WindowsWordAddin
 
         public static async Task<List<CustomerStorageFolder>> GetFolderList()
         {
-            // On a failed call the list is null, so OrderByDescending throws
-            // ArgumentNullException. Callers get an exception here instead of null. True sorts
-            // after false, so descending on IsSystem puts system folders first, then names
-            // ascending.
-            return (await GetFromApiClient<List<CustomerStorageFolder>>("storage/folderList")).OrderByDescending(x => x.IsSystem).ThenBy(x => x.Name).ToList();
+            // On a failed call the list is null, and so is the result. True sorts after false,
+            // so descending on IsSystem puts system folders first, then names ascending.
+            return (await GetFromApiClient<List<CustomerStorageFolder>>("storage/folderList"))?.OrderByDescending(x => x.IsSystem).ThenBy(x => x.Name).ToList();
         }
 
         public static async Task<List<CustomerStorageFile>> GetFileList(Int64 folderId)

@@ -87,6 +87,38 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Tests
         }
 
         [Fact]
+        public void AReplacementTheServiceCannotMakeKeepsTheDocumentOpenAndSaysSo()
+        {
+            var document = session.OpenSample();
+            var dialogs = new System.Collections.Generic.List<string>();
+            session.WhileServiceIsDown(() => dialogs = session.Run(() =>
+            {
+                var area = Named(document, "TradingArea");
+                session.Window.EnterContentControl(area);
+                area.DropdownListEntries.Cast<Word.ContentControlListEntry>().First(e => e.Text == "Europe only").Select();
+                LeaveAndWait();
+            }, WordSession.Press("Yes"), WordSession.Press("OK")));
+
+            Assert.Equal(2, dialogs.Count);
+            Assert.StartsWith("Unable to update content related to this content-control", dialogs[1]);
+            session.Ui(() =>
+            {
+                Assert.Same(document, session.Application.ActiveDocument);
+                Assert.Equal("Europe only", Named(document, "TradingArea").Range.Text);
+                Assert.Equal(Cursors.Default, Cursor.Current);
+            });
+        }
+
+        [Fact]
+        public void ATagWithATableFilterReadsBackWithItsScopeTrackingAndFilter()
+        {
+            foreach (var track in new[] { false, true }) {
+                var tag = Components.SmartTag.Parse(Components.SmartTag.CreateTag(Components.SmartTag.MandatoryType.No, "Vessels", "Name", "Local", track, "Tankers"));
+                Assert.Equal(("Local", track, "Tankers"), (tag.Scope, tag.TrackChanges, tag.TableFilter));
+            }
+        }
+
+        [Fact]
         public void DecliningAMandatoryReplacementUndoesTheChange()
         {
             var document = session.OpenSample();

@@ -82,6 +82,34 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Tests
         }
 
         [Fact]
+        public void NewContractForAGuestOfEveryGroupSaysSoAndNamesNoFileForAChosenTemplate()
+        {
+            session.OpenSample();
+            try {
+                session.SignInAs("erin@example.com");
+                Control panel = null;
+                var said = session.Run(() =>
+                {
+                    var list = Find<ComboBox>(session.Pane, "ActionList");
+                    list.SelectedItem = list.Items.Cast<ActionListItem>().First(i => i.ItemType == ActionListItemType.CreateContract);
+                    panel = Find<Panel>(session.Pane, "ActionContainer").Controls.Cast<Control>().Single();
+                    WordSession.DoEvents(1000);
+                }, Note(new List<string>()));
+
+                Assert.Equal(new[] { "Error: You are not assigned to any contract security groups granting create document rights" }, said);
+                Assert.Empty(session.Run(() =>
+                {
+                    var templates = Find<ComboBox>(panel, "TemplateList");
+                    templates.SelectedIndex = -1;
+                    templates.SelectedIndex = 0;
+                }));
+                Assert.Equal("", session.Ui(() => Find<TextBox>(panel, "NewContractOutputFileName").Text));
+            } finally {
+                session.SignInAs(WordSession.Alice);
+            }
+        }
+
+        [Fact]
         public void NewContractToStorageRefusesAnEmptyNameThenIsStoredOpenedAndTracked()
         {
             session.OpenSample();
@@ -192,6 +220,12 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Tests
             Click(panel, "TextSizeDecrease");
             Assert.Equal(4f, session.Ui(() => session.Application.Selection.Font.Size));
 
+            // Line spacing shrinks only while above 1 point, which Word still accepts
+            session.Ui(() => document.Bookmarks["Clause_Hire"].Range.Select());
+            foreach (var click in Enumerable.Range(0, 13))
+                Click(panel, "LineSpacingDecrease");
+            Assert.Equal(1f, session.Ui(() => session.Application.Selection.ParagraphFormat.LineSpacing));
+
             session.Ui(() => Clipboard.SetText("first\n\nsecond"));
             Click(panel, "TextPaste");
             Assert.Contains("first\vsecond", session.Ui(() => document.Content.Text));
@@ -214,6 +248,15 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Tests
             session.Ui(() => document.Range(inserted.Start + 1, inserted.End - 1).Select());
             Click(panel, "TextDecorationApply");
             Assert.Equal((1, 0), session.Ui(() => (session.Application.Selection.Font.StrikeThrough, session.Application.Selection.Font.Italic)));
+        }
+
+        [Fact]
+        public void FinalizeSaysSoAndClosesWhenTheServiceCannotStartTheRequest()
+        {
+            session.OpenSample();
+            var said = new List<string>();
+            session.WhileServiceIsDown(() => session.ShowAction(ActionListItemType.FinalizeContract, form => { }, Note(said)));
+            Assert.StartsWith("Error while submitting your request", Assert.Single(said));
         }
 
         [Fact]

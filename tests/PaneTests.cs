@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -7,6 +8,7 @@ using Xunit;
 using ZALBEFEN.Addins.WindowsWordAddin.Components;
 using ZALBEFEN.Addins.WindowsWordAddin.Controls;
 using ZALBEFEN.Addins.WindowsWordAddin.Forms;
+using ZALBEFEN.Addins.WindowsWordAddin.Models.V2;
 using ZALBEFEN.Addins.WindowsWordAddin.Panes;
 using Office = Microsoft.Office.Core;
 using Word = Microsoft.Office.Interop.Word;
@@ -81,6 +83,15 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Tests
             } finally {
                 session.Ui(() => ((Word._Document)blank).Close());
             }
+
+            // A contract whose state can't be read grants none of its actions
+            var unread = Path.Combine(session.WorkFolder, Guid.NewGuid().ToString("N") + ".docx");
+            File.WriteAllBytes(unread, GatewayFunctions.CreateContract(new DocumentCreateRequest { TemplateImageId = 11, ContractSecurityGroupId = 1 }).Result.FileData);
+            session.WhileServiceIsDown(() =>
+            {
+                session.Ui(() => session.Application.Documents.Open(unread));
+                Assert.Empty(Actions().Intersect(new[] { ActionListItemType.FinalizeContract, ActionListItemType.CompareDocuments, ActionListItemType.SetRevisionsAuthor }));
+            });
 
             session.OpenSample();
             try {

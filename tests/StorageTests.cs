@@ -178,14 +178,39 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Tests
             var path = session.OpenSample().FullName;
             try {
                 session.SignInAs("bob@example.com");
-                var storage = ShowStorage();
-                var alices = session.Ui(() => Find<FlowLayoutPanel>(storage, "StorageDetailContainer").Controls.OfType<OtherVersion>()
-                    .First(v => Find<Label>(v, "lblVersionStatistics").Text == WordSession.Alice));
-                Assert.Single(session.Run(() => Find<Button>(alices, "OpenVersion").PerformClick(), WordSession.Press("Yes")));
+                Func<OtherVersion> alices = () =>
+                {
+                    var shown = ShowStorage();
+                    return session.Ui(() => Find<FlowLayoutPanel>(shown, "StorageDetailContainer").Controls.OfType<OtherVersion>()
+                        .First(v => Find<Label>(v, "lblVersionStatistics").Text == WordSession.Alice));
+                };
+
+                // A version that can't be downloaded leaves the document open as it was
+                var said = new List<string>();
+                var unreachable = alices();
+                session.WhileServiceIsDown(() => session.Run(() => Find<Button>(unreachable, "OpenVersion").PerformClick(), WordSession.Press("Yes"), Note(said)));
+                Assert.Equal("An error occured while trying to open this file. Please try again later", Assert.Single(said));
+                Assert.Equal(path, session.Ui(() => session.Application.ActiveDocument.FullName));
+
+                var alicesVersion = alices();
+                Assert.Single(session.Run(() => Find<Button>(alicesVersion, "OpenVersion").PerformClick(), WordSession.Press("Yes")));
                 Assert.Equal(GatewayFunctions.GetFileVersionContent(1).Result.File.FileContent, File.ReadAllBytes(path));
                 Assert.Equal(path, session.Ui(() => session.Application.ActiveDocument.FullName));
 
-                storage = ShowStorage();
+                // Opening her version from storage management gives bob a copy of his own, and no version yet
+                var copy = NewPath();
+                Manage(form =>
+                {
+                    Find<TabControl>(form, "tcMain").SelectedTab = Find<TabPage>(form, "tpBrowse");
+                    var tree = Find<TreeView>(form, "UserFolderList");
+                    tree.SelectedNode = Folder(tree.Nodes, "Chartering");
+                    Find<Button>(Alices(Properties(form, Sample)), "Open").PerformClick();
+                }, SaveAs(copy));
+                Assert.Equal(copy, session.Ui(() => session.Application.ActiveDocument.FullName));
+                var key = session.Ui(() => GlobalFunctions.GetDocumentIdentifier());
+                Assert.DoesNotContain(GatewayFunctions.GetFileFromDocumentKey(new StringObject { Identifier = key }).Result.Versions, v => v.UpdatedBy == "bob@example.com");
+
+                var storage = ShowStorage();
                 var row = Row<MyNewVersion>(storage);
                 Assert.Empty(session.Run(() => Find<Button>(row, "SaveNewVersion").PerformClick()));
                 Assert.Null(Row<MyNewVersion>(storage));
@@ -279,10 +304,15 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Tests
                 Find<Button>(Properties(form, copy).Single(), "Delete").PerformClick();
                 Assert.Null(FileRow(form, "UserFileGridView", copy));
 
-                Find<Button>(Alices(Properties(form, Sample)), "Open").PerformClick();
-            }, Promote(copy), Note(said), WordSession.Press("Yes"), SaveAs(path));
+                // A version that can't be downloaded is not opened, and the add-in is no longer busy
+                var version = Alices(Properties(form, Sample));
+                session.WhileServiceIsDown(() => Find<Button>(version, "Open").PerformClick());
+                Assert.Equal(Cursors.Default, Cursor.Current);
 
-            Assert.Equal("New storage file created based on version", Assert.Single(said));
+                Find<Button>(Alices(Properties(form, Sample)), "Open").PerformClick();
+            }, Promote(copy), Note(said), WordSession.Press("Yes"), SaveAs(NewPath()), Note(said), SaveAs(path));
+
+            Assert.Equal(new[] { "New storage file created based on version", "An error occured while trying to open your file. Please try again later" }, said);
             Assert.DoesNotContain(GatewayFunctions.GetMyFiles().Result, f => f.StorageName == copy);
             Assert.Equal(path, session.Ui(() => session.Application.ActiveDocument.FullName));
             Assert.Equal(Sample, session.Ui(() => session.Application.Caption));

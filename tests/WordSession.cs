@@ -243,6 +243,17 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Tests
             }
         }
 
+        /// <summary>Runs the steps while the service stand-in is down, as when the network fails, then starts it again.</summary>
+        public void WhileServiceIsDown(Action steps)
+        {
+            StopService();
+            try {
+                steps();
+            } finally {
+                StartService();
+            }
+        }
+
         public void StartService()
         {
             var folder = Path.Combine(Root.FullName, "stubs", "Service", "bin", "Debug", "net48");

@@ -118,7 +118,8 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Components
 
         /// <summary>
         /// Replaces the entries of a drop-down list or combo box. Combo boxes are sorted by value;
-        /// drop-down lists are sorted by SortIndex and then by value.
+        /// drop-down lists are sorted by SortIndex and then by value. The caller's list is left
+        /// as it is.
         /// </summary>
         internal static void Populate(this ContentControl content, List<ContentControlValue> lst)
         {
@@ -126,14 +127,14 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Components
             {
                 content.DropdownListEntries.Clear();
                 if(content.Type == WdContentControlType.wdContentControlComboBox)
-                    lst.Sort((x, y) => x.Value.CompareTo(y.Value));
+                    lst = lst.OrderBy(x => x.Value).ToList();
                 else
                     lst = lst.OrderBy(x => x.SortIndex).ThenBy(x => x.Value).ToList();
 
                 var tag = GetSmartTag(content);
                 // Without an initial-value parameter a blank " " entry is put first, so the user
                 // can pick an empty choice.
-                if(!tag.NamedParameters.ContainsKey(tag.InitialValue))
+                if(tag == null || !tag.NamedParameters.ContainsKey(tag.InitialValue))
                     lst.Insert(0, new ContentControlValue() { Value = " " });
                 foreach(var item in lst)
                     if(item != null)

@@ -102,55 +102,61 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Components
                     if(item != null)
                     {
                         // Opens one custom undo record, so all the dependent changes undo
-                        // together. It is closed below on every path that reaches here.
+                        // together. It is closed below on every path, an exception included.
                         Globals.ThisAddIn.Application.UndoRecord.StartCustomRecord(string.Format((new SettingRepository()).GetSetting("UndoRedo_ContentControlReplace_Label"), item.Text));
-                        int iID = string.IsNullOrWhiteSpace(item.Value) ? 0 : int.Parse(item.Value);
-
-                        List<ContentControl> lst = ctrlActive.GetRelatedControls(null, ContentControlExtensions.EDependentType.All);
-
-                        if(lst.Count > 0)
+                        try
                         {
-                            // ID zero means the blank choice, so the related controls and the
-                            // active control itself are cleared.
-                            if(iID == 0)
-                            {
-                                foreach(ContentControl cc in lst)
-                                    cc.Reset();
-                                ctrlActive.Reset();
-                            }
-                            else
-                            {
-                                var ccTag = ctrlActive.GetSmartTag();
+                            int iID = string.IsNullOrWhiteSpace(item.Value) ? 0 : int.Parse(item.Value);
 
-                                var dic = new Dictionary<ContentControl, ContentControlValue>();
-                                bool bConfirm = false;
+                            List<ContentControl> lst = ctrlActive.GetRelatedControls(null, ContentControlExtensions.EDependentType.All);
 
-                                foreach(ContentControl cc in lst)
+                            if(lst.Count > 0)
+                            {
+                                // ID zero means the blank choice, so the related controls and the
+                                // active control itself are cleared.
+                                if(iID == 0)
                                 {
-                                    SmartTag tag = cc.GetSmartTag();
-                                    var ccv = (new ContentControlRepository()).PopulateChildrenDefaults(tag, iID);
-                                    // Confirmation is needed only if some dependent already shows
-                                    // user text that differs from its default.
-                                    if(!bConfirm && !cc.ShowingPlaceholderText && ccv != null)
-                                        if(cc.Range != null && cc.Range.Text != ccv.Value)
-                                            bConfirm = true;
-                                    dic.Add(cc, ccv);
+                                    foreach(ContentControl cc in lst)
+                                        cc.Reset();
+                                    ctrlActive.Reset();
                                 }
-
-                                string msg = null;
-                                if(bConfirm)
-                                    msg = string.Format((new SettingRepository()).GetSetting("MessageBox_ContentControlReplace_Title"), ctrlActive.Title);
-
-                                // Nothing is written unless there is no conflict or the user
-                                // confirms with OK.
-                                if(!bConfirm || MessageBox.Show(msg, "Hello world", MessageBoxButtons.OKCancel, MessageBoxIcon.Question) == DialogResult.OK)
+                                else
                                 {
-                                    foreach(var pair in dic)
-                                        pair.Key.Populate(pair.Value);
+                                    var ccTag = ctrlActive.GetSmartTag();
+
+                                    var dic = new Dictionary<ContentControl, ContentControlValue>();
+                                    bool bConfirm = false;
+
+                                    foreach(ContentControl cc in lst)
+                                    {
+                                        SmartTag tag = cc.GetSmartTag();
+                                        var ccv = (new ContentControlRepository()).PopulateChildrenDefaults(tag, iID);
+                                        // Confirmation is needed only if some dependent already shows
+                                        // user text that differs from its default.
+                                        if(!bConfirm && !cc.ShowingPlaceholderText && ccv != null)
+                                            if(cc.Range != null && cc.Range.Text != ccv.Value)
+                                                bConfirm = true;
+                                        dic.Add(cc, ccv);
+                                    }
+
+                                    string msg = null;
+                                    if(bConfirm)
+                                        msg = string.Format((new SettingRepository()).GetSetting("MessageBox_ContentControlReplace_Title"), ctrlActive.Title);
+
+                                    // Nothing is written unless there is no conflict or the user
+                                    // confirms with OK.
+                                    if(!bConfirm || MessageBox.Show(msg, "Hello world", MessageBoxButtons.OKCancel, MessageBoxIcon.Question) == DialogResult.OK)
+                                    {
+                                        foreach(var pair in dic)
+                                            pair.Key.Populate(pair.Value);
+                                    }
                                 }
                             }
                         }
-                        Globals.ThisAddIn.Application.UndoRecord.EndCustomRecord();
+                        finally
+                        {
+                            Globals.ThisAddIn.Application.UndoRecord.EndCustomRecord();
+                        }
                     }
                 }
         }
@@ -223,7 +229,14 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Components
                     {
                         WdProtectionType prot = dicProtection[item];
                         if(item.ProtectionType != prot)
-                            item.Protect(prot, true);
+                            try
+                            {
+                                item.Protect(prot, true);
+                            }
+                            catch(Exception ex)
+                            {
+                                System.Diagnostics.Trace.TraceError(ex.ToString());
+                            }
                     }
             }
             catch(Exception ex)

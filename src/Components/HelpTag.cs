@@ -30,10 +30,12 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Components
             var help = GatewayFunctions.GetUserHelp(Tag.ToString()).Result;
             GlobalFunctions.SetBusyState(false);
 
-            var form = new InformationDialogueHtml();
-            form.ShowHtml(help.HelpHtml);
-            // Modal, so the panel is blocked until the help dialog closes.
-            form.ShowDialog();
+            using (var form = new InformationDialogueHtml())
+            {
+                form.ShowHtml(help.HelpHtml);
+                // Modal, so the panel is blocked until the help dialog closes.
+                form.ShowDialog();
+            }
         }
 
         protected override void Dispose(bool disposing)

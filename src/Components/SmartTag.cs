@@ -152,9 +152,10 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Components
 
         private static string CreateString(MandatoryType mandatory, string table, string content, string scope, bool track, string tableFilter)
         {
-            // TrackChanges is written as "#YES" or left out, so a tag without tracking has no
-            // fourth segment.
-            return string.Format(FORMAT_TOSTRING, MandatoryTypeConverter.ToString(mandatory), table, content, scope, track ? FORMAT_HASH + FORMAT_YES : string.Empty, tableFilter);
+            // TrackChanges is written as "#YES", or as "#NO" before a table filter, and is left out
+            // otherwise; the filter gets a hash of its own.
+            var hasFilter = !string.IsNullOrEmpty(tableFilter);
+            return string.Format(FORMAT_TOSTRING, MandatoryTypeConverter.ToString(mandatory), table, content, scope, track ? FORMAT_HASH + FORMAT_YES : hasFilter ? FORMAT_HASH + FORMAT_NO : string.Empty, hasFilter ? FORMAT_HASH + tableFilter : string.Empty);
         }
 
         #endregion

@@ -35,16 +35,17 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Controls
             // Cleared before the dialog opens, so a cancelled dialog leaves no target and
             // ExecuteCompare_Click will not run until a new path is chosen.
             TargetFileName.Text = "";
-            var saveFileDialog = new SaveFileDialog();
+            using (var saveFileDialog = new SaveFileDialog())
+            {
+                saveFileDialog.Filter = "PDF file|*.pdf";
+                var dialogResult = saveFileDialog.ShowDialog();
 
-            saveFileDialog.Filter = "PDF file|*.pdf";
-            var dialogResult = saveFileDialog.ShowDialog();
+                if (dialogResult == DialogResult.Cancel ||
+                    string.IsNullOrEmpty(saveFileDialog.FileName))
+                    return;
 
-            if (dialogResult == DialogResult.Cancel ||
-                string.IsNullOrEmpty(saveFileDialog.FileName))
-                return;
-
-            TargetFileName.Text = saveFileDialog.FileName;
+                TargetFileName.Text = saveFileDialog.FileName;
+            }
         }
 
         private void BrowseSmartConFile_Click(object sender, EventArgs e)
@@ -56,7 +57,10 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Controls
 
             if (dialogResult == DialogResult.Cancel ||
                 string.IsNullOrEmpty(openFileDialog.FileName))
+            {
+                openFileDialog.Dispose();
                 return;
+            }
 
             var filename = openFileDialog.FileName;
             openFileDialog.Dispose();

@@ -86,7 +86,8 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Controls
                 // assignment replaces the document and its anchor elements.
                 link.Click += delegate (object s, HtmlElementEventArgs args)
                 {
-                    // Open the link within the default browser
+                    // Open the link within the default browser, and not in the dashboard itself
+                    args.ReturnValue = false;
                     System.Diagnostics.Process.Start(link.GetAttribute("href"));
                     return;
                 };

@@ -49,7 +49,10 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Controls
 
             if (dialogResult == DialogResult.Cancel ||
                 string.IsNullOrEmpty(openFileDialog.FileName))
+            {
+                openFileDialog.Dispose();
                 return;
+            }
 
             var filename = openFileDialog.FileName;
 

@@ -35,14 +35,17 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Controls
         private void LineSpacingIncrease_Click(object sender, EventArgs e)
         {
            
-            // Line spacing is in points, so each click adds one point. Decrease has no lower
-            // limit.
+            // Line spacing is in points, so each click adds one point. Decrease stops at one
+            // point, which Word still accepts.
             Globals.ThisAddIn.Application.Selection.ParagraphFormat.LineSpacing += 1;
         }
 
         private void LineSpacingDecrease_Click(object sender, EventArgs e)
         {
-            Globals.ThisAddIn.Application.Selection.ParagraphFormat.LineSpacing -= 1;
+            if (Globals.ThisAddIn.Application.Selection.ParagraphFormat.LineSpacing > 1)
+            {
+                Globals.ThisAddIn.Application.Selection.ParagraphFormat.LineSpacing -= 1;
+            }
         }
 
         private void TextSizeIncrease_Click(object sender, EventArgs e)
@@ -165,12 +168,12 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Controls
             bool getsHighlight = false;
             Microsoft.Office.Interop.Word.Range selectionRange = Globals.ThisAddIn.Application.Selection.Range;
 
-            // Every revision in the whole document is scanned, stopping at the first one that
-            // wholly contains the selection. A selection that only partly overlaps a revision, or
+            // Every revision in the whole document is scanned, stopping at the first insertion
+            // that wholly contains the selection. A selection that only partly overlaps a revision, or
             // spans two of them, does not qualify.
             foreach (Microsoft.Office.Interop.Word.Revision rev in Globals.ThisAddIn.Application.ActiveDocument.Revisions)
             {
-                if (selectionRange.InRange(rev.Range))
+                if (rev.Type == Microsoft.Office.Interop.Word.WdRevisionType.wdRevisionInsert && selectionRange.InRange(rev.Range))
                 {
                     getsHighlight = true;
                     break;

@@ -29,7 +29,7 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Controls
             if (Globals.ThisAddIn.CurrentUserState.Identity.CustomerStorageMBLimit == 0)
             {
                 // No storage for contracts
-                tcStorageOption.TabPages.RemoveAt(1);
+                tcStorageOption.TabPages.Remove(tpSmartConStorage);
             }
 
             // Data loading is deferred to a timer so the panel can draw first; the gateway calls
@@ -131,7 +131,7 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Controls
         {
             NewContractOutputFileName.Text = "";
 
-            if (TemplateList.SelectedItem != null)
+            if (TemplateList.SelectedItem != null && ContractSecurityGroupList.SelectedItem != null)
             {
                 NewContractOutputFileName.Text = string.Format("({0})-{1}.docx",
                     ((ContractSecurityGroupModel)ContractSecurityGroupList.SelectedItem).Name,
@@ -153,13 +153,14 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Controls
 
         private void BrowseFolders_Click(object sender, EventArgs e)
         {
-            var folderBrowserDialog = new FolderBrowserDialog();
+            using (var folderBrowserDialog = new FolderBrowserDialog())
+            {
+                var result = folderBrowserDialog.ShowDialog();
+                // Cancel or an empty path keeps the current folder.
+                if (result == DialogResult.Cancel || string.IsNullOrEmpty(folderBrowserDialog.SelectedPath)) { return; }
 
-            var result = folderBrowserDialog.ShowDialog();
-            // Cancel or an empty path keeps the current folder.
-            if (result == DialogResult.Cancel || string.IsNullOrEmpty(folderBrowserDialog.SelectedPath)) { return; }
-
-            NewContractOutputFolder.Text = folderBrowserDialog.SelectedPath;
+                NewContractOutputFolder.Text = folderBrowserDialog.SelectedPath;
+            }
         }
 
         private void CreateDocument_Click(object sender, EventArgs e)

@@ -43,6 +43,7 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Forms
                     : Globals.ThisAddIn.CurrentApplicationState.GlobalSettings
                         .FirstOrDefault(x => x.Key == "Addin.Document.CloudFileAccessError").Value;
                 GlobalFunctions.ShowGlobalMessage("Error while submitting your request", message, false);
+                Close();
                 return;
             }
 
@@ -63,10 +64,11 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Forms
                 FileName = Globals.ThisAddIn.Application.ActiveDocument.Name,
             }).Result;
 
-            // An unsuccessful initialization closes the dialog, since there is nothing to submit.
-            if (!initializeResult.Success)
+            // An unsuccessful or failed initialization closes the dialog, since there is nothing to
+            // submit.
+            if (initializeResult?.Success != true)
             {
-                GlobalFunctions.ShowGlobalMessage("Error while submitting your request", initializeResult.Message, false);
+                GlobalFunctions.ShowGlobalMessage("Error while submitting your request", initializeResult?.Message, false);
                 Close();
                 return;
             }
@@ -138,6 +140,10 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Forms
             this.ExternalReferenceLabel.Visible = selectedRequestOption.PrintType == 20;
             this.ExternalReference.Visible = selectedRequestOption.PrintType == 20;
 
+            foreach (var item in this.PrintOptionContainer.Controls.Cast<Control>().ToList())
+            {
+                item.Dispose();
+            }
             this.PrintOptionContainer.Controls.Clear();
             Application.DoEvents();
 
@@ -209,7 +215,16 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Forms
 
             if (!string.IsNullOrEmpty(this.AdditionalPdfFile.Text))
             {
-                requestArgument.AdditionalPdfFileContent = File.ReadAllBytes(AdditionalPdfFile.Text);
+                try
+                {
+                    requestArgument.AdditionalPdfFileContent = File.ReadAllBytes(AdditionalPdfFile.Text);
+                }
+                catch (Exception exception)
+                {
+                    this.Cursor = Cursors.Default;
+                    MessageBox.Show(exception.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    return;
+                }
                 requestArgument.AdditionalPdfFileName = new FileInfo(AdditionalPdfFile.Text).Name;
 
                 var maximumFileSize = GlobalFunctions.GetPrintingAdditionalDocumentMaxSize();
@@ -251,12 +266,14 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Forms
             // Cleared before browsing, so cancelling the dialog also drops any file chosen
             // earlier.
             this.AdditionalPdfFile.Text = "";
-            var browserWindow = new OpenFileDialog();
-            browserWindow.Filter = "PDF Files|*.pdf";
-            if (browserWindow.ShowDialog() == DialogResult.Cancel || string.IsNullOrEmpty(browserWindow.FileName))
-                return;
+            using (var browserWindow = new OpenFileDialog())
+            {
+                browserWindow.Filter = "PDF Files|*.pdf";
+                if (browserWindow.ShowDialog() == DialogResult.Cancel || string.IsNullOrEmpty(browserWindow.FileName))
+                    return;
 
-            this.AdditionalPdfFile.Text = browserWindow.FileName;
+                this.AdditionalPdfFile.Text = browserWindow.FileName;
+            }
         }
 
         protected override void Dispose(bool disposing)

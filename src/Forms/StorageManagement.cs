@@ -416,6 +416,7 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Forms
                 if (response.Success)
                 {
                     CompanyFolderList.SelectedNode = null;
+                    SelectedFolderContainer.Visible = false;
 
                     var folderNode = new TreeNode(NewFolderName.Text);
                     folderNode.Tag = response.EntityId;
@@ -426,11 +427,16 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Forms
 
                     NewFolderName.Text = "";
                 }
+                else
+                {
+                    MessageBox.Show("Unable to create folder: " + response.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                }
 
                 Cursor = Cursors.Default;
             }
             catch (Exception c)
             {
+                Cursor = Cursors.Default;
                 MessageBox.Show("An error occured while trying to create your folder. Please try again later", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 GlobalFunctions.WriteApplicationLog(c.ToString());
             }
@@ -532,11 +538,16 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Forms
                         }
                     }
                 }
+                else
+                {
+                    MessageBox.Show("Unable to update folder: " + response.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                }
 
                 Cursor = Cursors.Default;
             }
             catch (Exception c)
             {
+                Cursor = Cursors.Default;
                 MessageBox.Show("An error occured while trying to update your folder. Please try again later", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 GlobalFunctions.WriteApplicationLog(c.ToString());
             }
@@ -691,6 +702,7 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Forms
 
                     if (save.ShowDialog() == DialogResult.Cancel || string.IsNullOrEmpty(save.FileName))
                     {
+                        save.Dispose();
                         return;
                     }
 
@@ -715,6 +727,7 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Forms
             {
                 MessageBox.Show("An error occured while trying to open your file. Please try again later", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 GlobalFunctions.WriteApplicationLog(x.ToString());
+                GlobalFunctions.SetBusyState(false);
             }
         }
 

@@ -45,8 +45,8 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Repositories
             });
             
 
-            // With a filter set, the unfiltered values (empty filter) are appended too, so an
-            // entry present in both sets appears twice.
+            // With a filter set, the unfiltered values (empty filter) are appended too; an entry
+            // present in both sets is kept once below.
             if (!string.IsNullOrEmpty(tableFilter))
             {
                 jsonTypeResult = GatewayFunctions.GetMinidatabaseValuesAsJson(scopeValue, scopeType, tableName, controlName, "", null).Result;
@@ -68,6 +68,7 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Repositories
             // Sorted by Value with the default culture-sensitive string comparison so the
             // drop-down reads alphabetically.
             return results
+                .GroupBy(x => new { x.DataSetID, x.Value }).Select(x => x.First())
                 .OrderBy(x => x.Value)
                 .ToList();
         }
@@ -121,6 +122,7 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Repositories
             // Callers take the first element as the default, so this ordering decides which child
             // becomes the default.
             return results
+                .GroupBy(x => new { x.DataSetID, x.Value }).Select(x => x.First())
                 .OrderBy(x => x.Value)
                 .ToList();
         }

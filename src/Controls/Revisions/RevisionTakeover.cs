@@ -107,12 +107,13 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Controls.Revisions
         private void BrowseTargetFile_Click(object sender, EventArgs e)
         {
             // TargetFileName is read-only, so this dialog is the only way to set the path.
-            var open = new SaveFileDialog { Filter = @"Word document|*.docx" };
+            using (var open = new SaveFileDialog { Filter = @"Word document|*.docx" })
+            {
+                if (open.ShowDialog() == DialogResult.Cancel) return;
+                if (string.IsNullOrEmpty(open.FileName)) return;
 
-            if (open.ShowDialog() == DialogResult.Cancel) return;
-            if (string.IsNullOrEmpty(open.FileName)) return;
-
-            TargetFileName.Text = open.FileName;
+                TargetFileName.Text = open.FileName;
+            }
         }
 
         #endregion

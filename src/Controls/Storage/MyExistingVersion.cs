@@ -131,12 +131,13 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Controls.Storage
 
             GlobalFunctions.SetBusyState(true);
 
-            // The path is read before the document is closed, then overwritten and reopened.
+            // The version is downloaded and the path read before the document is closed, then
+            // overwritten and reopened.
             var fileInfo = new System.IO.FileInfo(Globals.ThisAddIn.Application.ActiveDocument.FullName);
+            var fileContent = GatewayFunctions.GetFileVersionContent(_version.Id).Result.File.FileContent;
             ((Microsoft.Office.Interop.Word._Document)Globals.ThisAddIn.Application.ActiveDocument).Close();
 
-            var response = GatewayFunctions.GetFileVersionContent(_version.Id).Result;
-            System.IO.File.WriteAllBytes(fileInfo.FullName, response.File.FileContent);
+            System.IO.File.WriteAllBytes(fileInfo.FullName, fileContent);
 
             Globals.ThisAddIn.Application.Documents.Open(fileInfo.FullName);
 

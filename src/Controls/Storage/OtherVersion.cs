@@ -41,6 +41,9 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Controls.Storage
                     MessageBoxButtons.YesNo,
                     MessageBoxIcon.Exclamation) == DialogResult.No) return;
 
+            // Set while the document is closed, so a failure reopens it as it was
+            string closedDocument = null;
+
             try
             {
                 GlobalFunctions.SetBusyState(true);
@@ -50,6 +53,7 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Controls.Storage
                 // reopened.
                 var fileInfo = new System.IO.FileInfo(Globals.ThisAddIn.Application.ActiveDocument.FullName);
                 ((Microsoft.Office.Interop.Word._Document)Globals.ThisAddIn.Application.ActiveDocument).Close();
+                closedDocument = fileInfo.FullName;
 
                 // Fetches by the Id of the version passed to ShowVersion, so ShowVersion must run
                 // before the button is used.
@@ -58,6 +62,7 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Controls.Storage
                 System.IO.File.WriteAllBytes(fileInfo.FullName, response.File.FileContent);
                 
                 // Reopens from the original path, which now holds the downloaded version's bytes.
+                closedDocument = null;
                 Globals.ThisAddIn.Application.Documents.Open(fileInfo.FullName);
 
                 GlobalFunctions.SetBusyState(false);
@@ -71,6 +76,9 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Controls.Storage
                 MessageBoxIcon.Error);
 
                 GlobalFunctions.WriteApplicationLog(exception.ToString());
+
+                if (closedDocument != null)
+                    Globals.ThisAddIn.Application.Documents.Open(closedDocument);
 
                 GlobalFunctions.SetBusyState(false);
             }

@@ -107,7 +107,10 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Forms.Storage
                     // An empty file name is handled the same way as Cancel.
                     if (saveFileDialog.ShowDialog() == DialogResult.Cancel ||
                         string.IsNullOrEmpty(saveFileDialog.FileName))
+                    {
+                        saveFileDialog.Dispose();
                         return;
+                    }
                     fileName = saveFileDialog.FileName;
                     saveFileDialog.Dispose();
                 }
@@ -117,8 +120,8 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Forms.Storage
                 var response = GatewayFunctions.GetFileVersionContent(_version.Id).Result;
                 File.WriteAllBytes(fileName, response.File.FileContent);
 
-                //if you create a new version based on this
-                if (_version.UpdatedBy != Globals.ThisAddIn.CurrentUserState.Identity.PrincipalName)
+                //if you create a new version based on this, as confirmed in the cloud setup
+                if (Globals.ThisAddIn.EnvironmentIsSaas && _version.UpdatedBy != Globals.ThisAddIn.CurrentUserState.Identity.PrincipalName)
                 {
                     // This is null when the user has no personal version, so VersionId is sent as
                     // 0. The prompt above tells the user this creates their own version.
@@ -160,20 +163,23 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Forms.Storage
                     "Error",
                     MessageBoxButtons.OK, MessageBoxIcon.Error);
                 GlobalFunctions.WriteApplicationLog(err.ToString());
+                GlobalFunctions.SetBusyState(false);
             }
         }
 
         private void Promote_Click(object sender, EventArgs e)
         {
-            var promoteForm = new StorageManagementPromoteVersion(_file, _version);
-            promoteForm.ShowDialog();
-            // Tag stays null unless the promote dialog set a response. The folder is refreshed
-            // only on success.
-            if (promoteForm.Tag != null && ((CustomerStorageFileVersionPromoteResponse) promoteForm.Tag).Success)
+            using (var promoteForm = new StorageManagementPromoteVersion(_file, _version))
             {
-                RefreshCurrentStorageFolder.Invoke(this, new EventArgs());
-                MessageBox.Show("New storage file created based on version", "",
-                    MessageBoxButtons.OK, MessageBoxIcon.Information);
+                promoteForm.ShowDialog();
+                // Tag stays null unless the promote dialog set a response. The folder is refreshed
+                // only on success.
+                if (promoteForm.Tag != null && ((CustomerStorageFileVersionPromoteResponse) promoteForm.Tag).Success)
+                {
+                    RefreshCurrentStorageFolder.Invoke(this, new EventArgs());
+                    MessageBox.Show("New storage file created based on version", "",
+                        MessageBoxButtons.OK, MessageBoxIcon.Information);
+                }
             }
         }
 
@@ -199,6 +205,7 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Forms.Storage
             }
             catch (Exception err)
             {
+                Cursor = Cursors.Default;
                 MessageBox.Show("An error occured while trying to delete your version. Please try again later",
                     "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 GlobalFunctions.WriteApplicationLog(err.ToString());

@@ -607,6 +607,8 @@ namespace Microsoft.Office.Interop.Word
         public string Author { get; }
 
         public Range Range { get; }
+
+        public WdRevisionType Type => WdRevisionType.wdRevisionInsert;
     }
 
     public class Styles : IEnumerable

@@ -125,7 +125,14 @@ namespace Microsoft.Office.Interop.Word
 
         public float FirstLineIndent { get; set; }
 
-        public float LineSpacing { get; set; } = 12;
+        private float lineSpacing = 12;
+
+        // Word refuses a spacing outside 0.7 to 1584 points
+        public float LineSpacing
+        {
+            get => lineSpacing;
+            set => lineSpacing = value >= 0.7f && value <= 1584 ? value : throw new System.Runtime.InteropServices.COMException("Value out of range");
+        }
 
         public void IndentCharWidth(short Count)
         {

@@ -32,6 +32,11 @@ namespace Microsoft.Office.Interop.Word
         wdAlignParagraphJustify = 3
     }
 
+    public enum WdRevisionType
+    {
+        wdRevisionInsert = 1
+    }
+
     public delegate void ApplicationEvents4_DocumentChangeEventHandler();
 
     public delegate void ApplicationEvents4_DocumentOpenEventHandler(Document Doc);
