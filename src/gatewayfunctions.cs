@@ -266,8 +266,8 @@ namespace ZALBEFEN.Addins.WindowsWordAddin
 
         public static async Task<DocumentState> GetDocumentState(string documentKey)
         {
-            // The key is per document, with a five-minute absolute expiry.
-            string cacheKey = "DcoumentState_" + documentKey;
+            // The key is per document and user, with a five-minute absolute expiry.
+            string cacheKey = "DcoumentState_" + documentKey + "_" + Globals.ThisAddIn.CurrentUserState?.Identity?.PrincipalName;
 
             if (!MemoryCache.Default.Contains(cacheKey))
             {

@@ -27,6 +27,8 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Tests
             ActionListItemType.CompareDocuments, ActionListItemType.SetRevisionsAuthor
         };
 
+        private static readonly ActionListItemType[] RightsActions = { ActionListItemType.FinalizeContract, ActionListItemType.CompareDocuments, ActionListItemType.SetRevisionsAuthor };
+
         private readonly WordSession session;
 
         public PaneTests(WordSession session)
@@ -90,7 +92,7 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Tests
             session.WhileServiceIsDown(() =>
             {
                 session.Ui(() => session.Application.Documents.Open(unread));
-                Assert.Empty(Actions().Intersect(new[] { ActionListItemType.FinalizeContract, ActionListItemType.CompareDocuments, ActionListItemType.SetRevisionsAuthor }));
+                Assert.Empty(Actions().Intersect(RightsActions));
             });
 
             session.OpenSample();
@@ -98,6 +100,10 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Tests
                 session.SignInAs("carol@example.com");
                 Assert.Subset(new HashSet<ActionListItemType>(Actions()), new HashSet<ActionListItemType>(ContractActions));
                 Assert.DoesNotContain(ActionListItemType.DocumentStorage, Actions());
+
+                // Neither member nor guest of the contract's group: the rights read for carol are not erin's
+                session.SignInAs("erin@example.com");
+                Assert.Empty(Actions().Intersect(RightsActions));
             } finally {
                 session.SignInAs(Alice);
             }
