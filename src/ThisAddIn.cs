@@ -268,9 +268,9 @@ namespace ZALBEFEN.Addins.WindowsWordAddin
                 var currentStorageTrackingIdentifier = GlobalFunctions.GetStorageRevisionIdentifier ();
 
                 if (!string.IsNullOrEmpty (currentStorageTrackingIdentifier)) {
-                    var isAllowned = GatewayFunctions.AllowVersionTracking (new StringObject () { Identifier = currentStorageTrackingIdentifier }).Result.Success;
+                    var isAllowed = GatewayFunctions.AllowVersionTracking (new StringObject () { Identifier = currentStorageTrackingIdentifier }).Result.Success;
 
-                    if (!isAllowned) {
+                    if (!isAllowed) {
                         GlobalFunctions.SetStorageRevisionIdentifier ("");
                         GlobalFunctions.WriteApplicationLog ("Storage autosave has been disabled for this document, since current user is not the owner of the specified version in SmartCon storage");
                     }

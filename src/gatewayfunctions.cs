@@ -64,13 +64,13 @@ namespace ZALBEFEN.Addins.WindowsWordAddin
 
                 return new BaseResponseModel { Success = true, Message = "" };
             }
-            catch (Exception e1)
+            catch (Exception ex)
             {
                 // On failure Message stays unset. The exception text only reaches the application
                 // log.
                 var resp = new BaseResponseModel();
                 resp.Success = false;
-                GlobalFunctions.WriteApplicationLog("Error caught in LoginUser: " + e1.Message);
+                GlobalFunctions.WriteApplicationLog("Error caught in LoginUser: " + ex.Message);
                 return resp;
             }
         }
