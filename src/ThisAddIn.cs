@@ -440,8 +440,7 @@ namespace ZALBEFEN.Addins.WindowsWordAddin
                     foreach (Word.ContentControl cc in doc.ContentControls) {
                         if (this.CurrentDocumentState.DocumentChangeTriggerList.Contains (cc.PlaceholderText.Name)) {
                             Microsoft.Office.Tools.Word.ContentControl oCC = null;
-                            int currentId = controlCounter;
-                            string controlName = "contentControlName" + currentId.ToString ();
+                            string controlName = "contentControlName" + controlCounter.ToString ();
 
                             if (extendedDocument.Controls.Contains (controlName)) {
                                 // Its handlers were joined when it was added

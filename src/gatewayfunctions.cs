@@ -247,9 +247,7 @@ namespace ZALBEFEN.Addins.WindowsWordAddin
                     // captured UI context.
                     var jsonContent = await client.GetStringAsync("addin/applicationstate").ConfigureAwait(continueOnCapturedContext: false);
 
-                    ApplicationState resp = JsonConvert.DeserializeObject<ApplicationState>(jsonContent);
-
-                    return resp;
+                    return JsonConvert.DeserializeObject<ApplicationState>(jsonContent);
                 }
             }
             catch (Exception ex)
