@@ -292,7 +292,7 @@ namespace ZALBEFEN.Addins.WindowsWordAddin
         private void AppWordEvents_DocumentBeforeSave (Word.Document Doc, ref bool SaveAsUI, ref bool Cancel)
         {
             var trackingKey = System.Configuration.ConfigurationManager.AppSettings["Document.SmartContractTrackedStorageVersionIdentifierKey"];
-            Word.Document wordDoc = (Word.Document)Doc;
+            Word.Document wordDoc = Doc;
             Microsoft.Office.Core.DocumentProperties customDocumentProperties = (Microsoft.Office.Core.DocumentProperties)wordDoc.CustomDocumentProperties;
             string storageVersionIdentifier = "";
 
