@@ -265,7 +265,7 @@ namespace ZALBEFEN.Addins.WindowsWordAddin
         public static async Task<DocumentState> GetDocumentState(string documentKey)
         {
             // The key is per document and user, with a five-minute absolute expiry.
-            string cacheKey = "DcoumentState_" + documentKey + "_" + Globals.ThisAddIn.CurrentUserState?.Identity?.PrincipalName;
+            string cacheKey = "DocumentState_" + documentKey + "_" + Globals.ThisAddIn.CurrentUserState?.Identity?.PrincipalName;
 
             if (!MemoryCache.Default.Contains(cacheKey))
             {
