@@ -11,27 +11,27 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Controls
     /// </summary>
     public class ConsentLink : UserControl
     {
-        private readonly ConsentItem _contentItem;
+        private readonly ConsentItem _consentItem;
         private System.ComponentModel.IContainer components;
         private LinkLabel ConsentExternalLink;
         private Button AcceptAll;
         private bool _allowAccept = true;
         public ConsentLink(ConsentItem consentItem, bool allowAccept)
         {
-            _contentItem = consentItem;
+            _consentItem = consentItem;
             _allowAccept = allowAccept;
             InitializeComponent();
         }
 
         private void ConsentLink_Load(object sender, EventArgs e)
         {
-            ConsentExternalLink.Text = _contentItem.ConsentName;
+            ConsentExternalLink.Text = _consentItem.ConsentName;
             AcceptAll.Enabled = _allowAccept;
         }
 
         private void ConsentExternalLink_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            System.Diagnostics.Process.Start(_contentItem.ConsentLink);
+            System.Diagnostics.Process.Start(_consentItem.ConsentLink);
         }
 
         private void ConsentLink_SizeChanged(object sender, EventArgs e)
@@ -43,7 +43,7 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Controls
             // After the consent is sent, the user's consent items are reloaded from the gateway
             // and the task pane is enforced again, so the refreshed list decides which items
             // remain open.
-            var result = GatewayFunctions.GiveConsent(_contentItem).Result;
+            var result = GatewayFunctions.GiveConsent(_consentItem).Result;
             Globals.ThisAddIn.CurrentUserState.ConsentItems = GatewayFunctions.GetConsentItems().Result;
 
             GlobalFunctions.EnforceSmartconTaskPane();

@@ -39,9 +39,9 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Controls
             {
                 // With no description, the label is removed and the row shrinks by its height, so
                 // a title-only link takes less room. At the design size, 91 minus 46 leaves 45.
-                var ws = LinkDescription.Height;
+                var descriptionHeight = LinkDescription.Height;
                 this.Controls.Remove(LinkDescription);
-                this.Height -= ws;
+                this.Height -= descriptionHeight;
             }
 
             // The title takes the left half and the link panel starts 10 pixels after it. A width

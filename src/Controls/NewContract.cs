@@ -212,10 +212,10 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Controls
 
                     // Each click gets its own subfolder under Documents, named by the current file
                     // time, a 100-nanosecond tick count.
-                    string desktopFolder = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+                    string documentsFolder = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
                     DateTime buildTime = DateTime.Now;
                     long date_as_filetime = buildTime.ToFileTime();
-                    string tempFolderPath = Path.Combine(desktopFolder, date_as_filetime.ToString());
+                    string tempFolderPath = Path.Combine(documentsFolder, date_as_filetime.ToString());
                     Directory.CreateDirectory(tempFolderPath);
 
                     // A second file time is read here, so it can differ from the folder name.

@@ -107,12 +107,12 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Controls.Revisions
         private void BrowseTargetFile_Click(object sender, EventArgs e)
         {
             // TargetFileName is read-only, so this dialog is the only way to set the path.
-            using (var open = new SaveFileDialog { Filter = @"Word document|*.docx" })
+            using (var saveFileDialog = new SaveFileDialog { Filter = @"Word document|*.docx" })
             {
-                if (open.ShowDialog() == DialogResult.Cancel) return;
-                if (string.IsNullOrEmpty(open.FileName)) return;
+                if (saveFileDialog.ShowDialog() == DialogResult.Cancel) return;
+                if (string.IsNullOrEmpty(saveFileDialog.FileName)) return;
 
-                TargetFileName.Text = open.FileName;
+                TargetFileName.Text = saveFileDialog.FileName;
             }
         }
 
