@@ -136,7 +136,7 @@ namespace ZALBEFEN.Addins.WindowsWordAddin
             return await PostToApiClient<DocumentCreateResponse, DocumentCreateRequest>(request, "bimcotemplate/createDocumentFromTemplate");
         }
 
-        public static async Task<bool> CreateContactDownloadEventLogEntry(Int64 templateId, string fileName)
+        public static async Task<bool> CreateContractDownloadEventLogEntry(Int64 templateId, string fileName)
         {
             // This always returns true. A failed call returns default(T), which is discarded.
             await GetFromApiClient<string>(String.Format("bimcotemplate/{0}/document/track", templateId));

@@ -111,9 +111,9 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Controls
             // Busy state covers only the gateway call. .Result blocks here until the comparison
             // returns.
             GlobalFunctions.SetBusyState(true);
-            var documentComparResult = GatewayFunctions.CompareDocuments(documentCompareRequest).Result;
+            var documentCompareResult = GatewayFunctions.CompareDocuments(documentCompareRequest).Result;
             GlobalFunctions.SetBusyState(false);
-            if (documentComparResult.Success)
+            if (documentCompareResult.Success)
             {
                 // Only the PDF write is inside the try. A bad target path reports an error while
                 // the compare itself counts as done, and the user can pick another name and run
@@ -121,7 +121,7 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Controls
                 try
                 {
 
-                    File.WriteAllBytes(TargetFileName.Text, documentComparResult.ResultDocument.FileContent);
+                    File.WriteAllBytes(TargetFileName.Text, documentCompareResult.ResultDocument.FileContent);
                     System.Windows.Forms.MessageBox.Show("Compared PDF file created", "", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 }
                 catch (Exception)
@@ -131,7 +131,7 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Controls
             }
             else
             {
-                MessageBox.Show("Unable to compare files: " + documentComparResult.Message, "", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show("Unable to compare files: " + documentCompareResult.Message, "", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 

@@ -240,7 +240,7 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Controls
 
                     FileInfo f = new FileInfo(localFilePath);
                     // Only the file name is logged, not the local path.
-                    var downloadResponse = GatewayFunctions.CreateContactDownloadEventLogEntry(selectedTemplate.Id, f.Name).Result;
+                    var downloadResponse = GatewayFunctions.CreateContractDownloadEventLogEntry(selectedTemplate.Id, f.Name).Result;
 
                     Globals.ThisAddIn.Application.Documents.Open(localFilePath);
 
@@ -258,7 +258,7 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Controls
                     GlobalFunctions.WriteClientState();
 
                     FileInfo f = new FileInfo(outputFile);
-                    var downloadResponse = GatewayFunctions.CreateContactDownloadEventLogEntry(selectedTemplate.Id, f.Name).Result;
+                    var downloadResponse = GatewayFunctions.CreateContractDownloadEventLogEntry(selectedTemplate.Id, f.Name).Result;
 
                     Globals.ThisAddIn.Application.Documents.Open(outputFile);
                 }
