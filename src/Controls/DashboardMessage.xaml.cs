@@ -54,17 +54,17 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Controls
                         var restrictionHtml = @"<p style=""color:red"">Restrictions in place on current document</p>";
                         restrictionHtml += @"<ul style=""color:red"">";
                         if (!docState.AllowAuthorChange)
-                            restrictionHtml += $"<li>{"Author change not allowed"}</li>";
+                            restrictionHtml += "<li>Author change not allowed</li>";
                         if (!docState.AllowCompare)
-                            restrictionHtml += $"<li>{"Compare change not allowed"}</li>";
+                            restrictionHtml += "<li>Compare change not allowed</li>";
                         if (!docState.AllowPrintFinal)
-                            restrictionHtml += $"<li>{"Final print not allowed"}</li>";
+                            restrictionHtml += "<li>Final print not allowed</li>";
                         if (!docState.AllowPrintWorkingCopy)
-                            restrictionHtml += $"<li>{"Working copy print not allowed"}</li>";
+                            restrictionHtml += "<li>Working copy print not allowed</li>";
                         if (!docState.AllowReverseChanges)
-                            restrictionHtml += $"<li>{"Reverse changes not allowed"}</li>";
+                            restrictionHtml += "<li>Reverse changes not allowed</li>";
                         if (!docState.AllowRiderClauseInsertion)
-                            restrictionHtml += $"<li>{"Rider clause insertion not allowed"}</li>";
+                            restrictionHtml += "<li>Rider clause insertion not allowed</li>";
                         restrictionHtml += "</ul>";
 
                         // html is the method's parameter captured by the local function, so this

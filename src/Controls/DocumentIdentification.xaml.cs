@@ -72,7 +72,7 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Controls
             {
                 // The cursor is reset on this early return so it is not left as a wait cursor.
                 Cursor = Cursors.Default;
-                IdentityResult.Text = $"Unable to read the selected file. Is it currently in use?";
+                IdentityResult.Text = "Unable to read the selected file. Is it currently in use?";
                 return;
             }
 
