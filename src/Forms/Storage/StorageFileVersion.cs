@@ -128,7 +128,7 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Forms.Storage
                     var userVersion = _file.Versions.FirstOrDefault(x =>
                         x.UpdatedBy == Globals.ThisAddIn.CurrentUserState.Identity.PrincipalName);
                     
-                    var response1 = GatewayFunctions.GetFileVersionContent(
+                    var savedVersionContent = GatewayFunctions.GetFileVersionContent(
                         GatewayFunctions.SaveStorageFile(new CustomerStorageFileSaveRequest
                         {
                             VersionId = userVersion?.Id ?? 0,
@@ -143,7 +143,7 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Forms.Storage
                     
                     // The local file is overwritten with the content stored under the version id
                     // returned by the save, so the opened document matches that stored version.
-                    File.WriteAllBytes(fileName, response1.File.FileContent);
+                    File.WriteAllBytes(fileName, savedVersionContent.File.FileContent);
                 }
                 
                 GlobalFunctions.SetBusyState(false);
