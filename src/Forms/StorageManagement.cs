@@ -523,9 +523,9 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Forms
 
                             // Parents are looked up among the root nodes only, because only root
                             // folders are offered as parents.
-                            var selectedPatentFolder = CompanyFolderList.Nodes.Cast<TreeNode>().FirstOrDefault(x => Convert.ToInt64(x.Tag) == request.ParentFolderId.Value);
+                            var parentFolderNode = CompanyFolderList.Nodes.Cast<TreeNode>().FirstOrDefault(x => Convert.ToInt64(x.Tag) == request.ParentFolderId.Value);
 
-                            selectedPatentFolder.Nodes.Add(selectedFolderTreeNode);
+                            parentFolderNode.Nodes.Add(selectedFolderTreeNode);
                         }
                     }
 
