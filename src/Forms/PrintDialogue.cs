@@ -231,8 +231,8 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Forms
                 // The limit is in KB and the content is in bytes: 2048 KB allows 2,097,152 bytes,
                 // and a file of exactly that size passes. The whole file is read before this
                 // check.
-                var stamp = maximumFileSize * 1024;
-                if (requestArgument.AdditionalPdfFileContent.Length > stamp)
+                var maximumFileSizeInBytes = maximumFileSize * 1024;
+                if (requestArgument.AdditionalPdfFileContent.Length > maximumFileSizeInBytes)
                 {
                     // On an oversized file nothing is submitted and the dialog stays open, so the
                     // user can pick another file.
