@@ -555,7 +555,6 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Forms
 
         private void DeleteFolder_Click(object sender, EventArgs e)
         {
-            var selectedParentFolder = (CustomerStorageFolder)SelectedFolderParentFolder.SelectedItem;
             var selectedFolderId = (long)CompanyFolderList.SelectedNode.Tag;
 
             // A folder with sub-folders cannot be deleted. The check uses the child nodes of the
