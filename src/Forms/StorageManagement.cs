@@ -523,9 +523,9 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Forms
 
                             // Parents are looked up among the root nodes only, because only root
                             // folders are offered as parents.
-                            var selectedPatentFolder = CompanyFolderList.Nodes.Cast<TreeNode>().FirstOrDefault(x => Convert.ToInt64(x.Tag) == request.ParentFolderId.Value);
+                            var parentFolderNode = CompanyFolderList.Nodes.Cast<TreeNode>().FirstOrDefault(x => Convert.ToInt64(x.Tag) == request.ParentFolderId.Value);
 
-                            selectedPatentFolder.Nodes.Add(selectedFolderTreeNode);
+                            parentFolderNode.Nodes.Add(selectedFolderTreeNode);
                         }
                     }
 
@@ -555,7 +555,6 @@ namespace ZALBEFEN.Addins.WindowsWordAddin.Forms
 
         private void DeleteFolder_Click(object sender, EventArgs e)
         {
-            var selectedParentFolder = (CustomerStorageFolder)SelectedFolderParentFolder.SelectedItem;
             var selectedFolderId = (long)CompanyFolderList.SelectedNode.Tag;
 
             // A folder with sub-folders cannot be deleted. The check uses the child nodes of the
